@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class Mission04 : MissionRuler {
+
+	// Use this for initialization
+	void Start () {
+        myRule += MyRule;
+
+        if (checkRule())
+        {
+            setActive();
+        }
+
+
+    }
+    public  bool MyRule()
+    {
+        // Shows best score as progress; unlocks at 4000.
+        process = SaveLoadManager.getBest();
+        return SaveLoadManager.getBest() >= 4000;
+    }
+}

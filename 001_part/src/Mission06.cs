@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Mission06 : MissionRuler {
+
+	// Use this for initialization
+	void Start () {
+        myRule += MyRule;
+
+        if (checkRule())
+        {
+            setActive();
+        }
+
+
+    }
+    public  bool MyRule()
+    {
+
+        // Shows attempt count as progress; unlocks at 50.
+        process = SaveLoadManager.getAttempt();
+        return SaveLoadManager.getAttempt() >= 50;
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class Mission08 : MissionRuler {
+
+	// Use this for initialization
+	void Start () {
+        myRule += MyRule;
+
+        if (checkRule())
+        {
+            setActive();
+        }
+
+
+    }
+    public  bool MyRule()
+    {
+        // Shows attempt count as progress; unlocks at 300.
+        process = SaveLoadManager.getAttempt();
+        return SaveLoadManager.getAttempt() >= 300;
+    }
+}

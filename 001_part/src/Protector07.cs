@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Unlocked while the current challenge is at or below total.
+/// </summary>
+public class Protector07 : ProtectorSelectionPanel
+{
+
+
+    void Start()
+    {
+        myRule = MyRule;
+        checkRule();
+    }
+
+    public bool MyRule()
+    {
+
+        return SaveLoadManager.getCurrentChallenge() <= total;
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Runs in the editor too, so Start needs ThemeManager.instance set there as well.
+/// </summary>
+[ExecuteInEditMode]
+public class ThemeImage : Image
+{
+    public Sprite[] Theme_sp;
+
+    protected override void Start()
+    {
+        // Subscribes on every Start and never unsubscribes, so destroyed images stay in the
+        // delegate.
+        ThemeManager.instance.onThemeChanged += setSprite;
+        setSprite();
+    }
+
+   void setSprite()
+    {
+        // The saved theme index must be inside Theme_sp, or this throws.
+        GetComponent<UnityEngine.UI.Image>().sprite = Theme_sp[SaveLoadManager.getTheme()];
+    }
+
+
+}
