@@ -245,7 +245,7 @@ public class AdManager : MonoBehaviour
         // grants a heart instead.
         if (SaveLoadManager.getHeartType() == "Z")
         {
-            if (GameManager.instance.mode == GameManager.Mode.Endless)
+            if (GameManager.instance.mode == GameManager.Mode.Normal)
             {
                 GameManager.instance.Continue();
             }
@@ -259,7 +259,7 @@ public class AdManager : MonoBehaviour
             }
             else
             {
-                // Any mode other than Endless, Challenge or NewYear falls through to the season
+                // Any mode other than Normal, Challenge or NewYear falls through to the season
                 // reset.
                 GameManager.instance.ResetForSeason(true);
             }

@@ -93,6 +93,8 @@ public class LevelSpawner : MonoBehaviour
 
     public void loadSeasonLevels()
     {
+        list_seasonLevels = Resources.LoadAll<Level>("SeasonLevels").OrderBy(l => l.number).ToArray();
+        list_spaceLevels = Resources.LoadAll<Level>("SpaceLevels").OrderBy(l => l.number).ToArray();
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ public class ScoreHandler : MonoBehaviour
     private void Update()
     {
         // This is static, so it is shared and outlives this component.
-        if (GameManager.instance.mode == GameManager.Mode.Arcade || GameManager.instance.mode == GameManager.Mode.Season)
+        if (GameManager.instance.mode == GameManager.Mode.Normal || GameManager.instance.mode == GameManager.Mode.Season)
         {
             if (GameManager.isRunning)
             {

@@ -1,0 +1,41 @@
+// Stand-ins for the Adjust SDK (com.adjust.sdk) and Firebase Analytics (Firebase.Analytics):
+// each records the events it is given, in order, and logs them.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace com.adjust.sdk
+{
+    public class AdjustEvent
+    {
+        public AdjustEvent(string eventToken) { this.eventToken = eventToken; }
+        public readonly string eventToken;
+    }
+
+    public static class Adjust
+    {
+        public static readonly List<string> tracked = new List<string>();
+        public static void trackEvent(AdjustEvent adjustEvent)
+        {
+            tracked.Add(adjustEvent.eventToken);
+            Debug.Log("Adjust event: " + adjustEvent.eventToken);
+        }
+    }
+}
+
+namespace Firebase.Analytics
+{
+    public static class FirebaseAnalytics
+    {
+        public static readonly List<(string name, string parameter, object value)> logged = new List<(string, string, object)>();
+        public static void LogEvent(string name) => Record(name, null, null);
+        public static void LogEvent(string name, string parameterName, int parameterValue) => Record(name, parameterName, parameterValue);
+        public static void LogEvent(string name, string parameterName, long parameterValue) => Record(name, parameterName, parameterValue);
+        public static void LogEvent(string name, string parameterName, double parameterValue) => Record(name, parameterName, parameterValue);
+        public static void LogEvent(string name, string parameterName, string parameterValue) => Record(name, parameterName, parameterValue);
+        static void Record(string name, string parameter, object value)
+        {
+            logged.Add((name, parameter, value));
+            Debug.Log("Firebase event: " + name + " " + parameter + "=" + value);
+        }
+    }
+}

@@ -1,0 +1,156 @@
+// Stand-in for the IronSource ads SDK (IronSource, IronSourceEvents, IronSourceAdUnits,
+// IronSourceError, IronSourcePlacement): a plain local ad source. After init a rewarded video is
+// available and an interstitial loads; showing one raises the SDK's events in the order a real show
+// does. Events arrive on a later frame, as the SDK's dispatcher delivers them. A test may make ads
+// unavailable (adsAvailable).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class IronSourceError
+{
+    public IronSourceError(int code, string description) { this.code = code; this.description = description; }
+    public int code;
+    public string description;
+    public int getCode() => code;
+    public string getDescription() => description;
+}
+
+public class IronSourcePlacement
+{
+    public IronSourcePlacement(string name, string rewardName, int rewardAmount)
+    {
+        placementName = name; this.rewardName = rewardName; this.rewardAmount = rewardAmount;
+    }
+    public string placementName, rewardName;
+    public int rewardAmount;
+}
+
+public static class IronSourceAdUnits
+{
+    public static string REWARDED_VIDEO = "rewardedvideo";
+    public static string INTERSTITIAL = "interstitial";
+}
+
+public static class IronSourceEvents
+{
+    public static event Action onRewardedVideoAdOpenedEvent, onRewardedVideoAdClosedEvent,
+        onRewardedVideoAdStartedEvent, onRewardedVideoAdEndedEvent;
+    public static event Action<bool> onRewardedVideoAvailabilityChangedEvent;
+    public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent, onRewardedVideoAdClickedEvent;
+    public static event Action<IronSourceError> onRewardedVideoAdShowFailedEvent, onInterstitialAdLoadFailedEvent;
+    public static event Action onInterstitialAdClosedEvent, onInterstitialAdClickedEvent, onInterstitialAdShowSucceededEvent,
+        onInterstitialAdReadyEvent;
+
+    internal static void Clear()
+    {
+        onRewardedVideoAdOpenedEvent = onRewardedVideoAdClosedEvent = onRewardedVideoAdStartedEvent = onRewardedVideoAdEndedEvent = null;
+        onRewardedVideoAvailabilityChangedEvent = null;
+        onRewardedVideoAdRewardedEvent = onRewardedVideoAdClickedEvent = null;
+        onRewardedVideoAdShowFailedEvent = onInterstitialAdLoadFailedEvent = null;
+        onInterstitialAdClosedEvent = onInterstitialAdClickedEvent = onInterstitialAdShowSucceededEvent = onInterstitialAdReadyEvent = null;
+    }
+
+    internal static void RewardedShown(IronSourcePlacement p)
+    {
+        onRewardedVideoAdOpenedEvent?.Invoke();
+        onRewardedVideoAdStartedEvent?.Invoke();
+        onRewardedVideoAdEndedEvent?.Invoke();
+        onRewardedVideoAdRewardedEvent?.Invoke(p);
+        onRewardedVideoAdClosedEvent?.Invoke();
+    }
+    internal static void RewardedFailed(IronSourceError e) => onRewardedVideoAdShowFailedEvent?.Invoke(e);
+    internal static void Availability(bool available) => onRewardedVideoAvailabilityChangedEvent?.Invoke(available);
+    internal static void InterstitialLoaded(bool ok)
+    {
+        if (ok) onInterstitialAdReadyEvent?.Invoke();
+        else onInterstitialAdLoadFailedEvent?.Invoke(new IronSourceError(509, "No ads to show"));
+    }
+    internal static void InterstitialShown()
+    {
+        onInterstitialAdShowSucceededEvent?.Invoke();
+        onInterstitialAdClosedEvent?.Invoke();
+    }
+}
+
+public class IronSource
+{
+    public static IronSource Agent { get; private set; } = new IronSource();
+
+    /// <summary>Whether the local ad source has ads to give; a test may turn it off.</summary>
+    public static bool adsAvailable = true;
+    /// <summary>What was shown, in order ("rewarded", "interstitial").</summary>
+    public static readonly List<string> shown = new List<string>();
+
+    bool initialized, interstitialLoaded, rewardedAvailable;
+    readonly Queue<Action> pending = new Queue<Action>();
+    readonly Action<float> tick;
+
+    IronSource() { tick = _ => Dispatch(); }
+
+    internal static void Reset()
+    {
+        Agent = new IronSource();
+        adsAvailable = true;
+        shown.Clear();
+        IronSourceEvents.Clear();
+    }
+
+    /// <summary>Delivers the SDK's callbacks on the next frame, one frame's worth at a time.</summary>
+    void Later(Action a)
+    {
+        if (!Engine.tickers.Contains(tick)) Engine.tickers.Add(tick);
+        pending.Enqueue(a);
+    }
+
+    void Dispatch()
+    {
+        for (int n = pending.Count; n > 0; n--) pending.Dequeue()();
+    }
+
+    public void init(string appKey, params string[] adUnits)
+    {
+        initialized = true;
+        if (Array.IndexOf(adUnits, IronSourceAdUnits.REWARDED_VIDEO) >= 0) Later(() => SetRewarded(adsAvailable));
+    }
+
+    void SetRewarded(bool available)
+    {
+        if (rewardedAvailable == available) return;
+        rewardedAvailable = available;
+        IronSourceEvents.Availability(available);
+    }
+
+    public void loadInterstitial()
+    {
+        if (!initialized) return;
+        Later(() =>
+        {
+            interstitialLoaded = adsAvailable;
+            IronSourceEvents.InterstitialLoaded(adsAvailable);
+        });
+    }
+
+    public bool isInterstitialReady() => interstitialLoaded && adsAvailable;
+
+    public void showInterstitial()
+    {
+        if (!isInterstitialReady()) return;
+        interstitialLoaded = false;
+        shown.Add("interstitial");
+        Later(IronSourceEvents.InterstitialShown);
+    }
+
+    public bool isRewardedVideoAvailable() => rewardedAvailable && adsAvailable;
+
+    public void showRewardedVideo()
+    {
+        if (!isRewardedVideoAvailable())
+        {
+            Later(() => IronSourceEvents.RewardedFailed(new IronSourceError(509, "No ads to show")));
+            return;
+        }
+        shown.Add("rewarded");
+        Later(() => IronSourceEvents.RewardedShown(new IronSourcePlacement("DefaultRewardedVideo", "Virtual Item", 1)));
+    }
+}

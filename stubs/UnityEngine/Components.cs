@@ -1,0 +1,119 @@
+// Stand-in for the Unity engine's built-in components (UnityEngine): plain 2D physics (bodies move
+// by velocity and gravity; contacts are reported by the host, no response is computed), renderers,
+// sprites, textures, text meshes, particle systems and the animator.
+using System;
+
+namespace UnityEngine
+{
+    public enum CollisionDetectionMode2D { None = 0, Discrete = 0, Continuous = 1 }
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity;
+        public float gravityScale = 1;
+        public float mass = 1;
+        public bool isKinematic;
+        public bool simulated = true;
+        public RigidbodyType2D bodyType;
+        public CollisionDetectionMode2D collisionDetectionMode;
+
+        /// <summary>Moves the object by its velocity, after gravity, for dt seconds.</summary>
+        internal void Simulate(float dt)
+        {
+            if (!simulated || bodyType == RigidbodyType2D.Static) return;
+            if (!isKinematic && bodyType == RigidbodyType2D.Dynamic) velocity += Physics2D.gravity * gravityScale * dt;
+            transform.position += (Vector3)(velocity * dt);
+            transform.eulerAngles.z += angularVelocity * dt;
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
+    }
+    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
+    public class PolygonCollider2D : Collider2D { }
+
+    public class Joint2D : Behaviour { public Rigidbody2D connectedBody; }
+    public class HingeJoint2D : Joint2D { }
+
+    public class Collision2D
+    {
+        public Collision2D(GameObject other) { gameObject = other; }
+        public GameObject gameObject { get; }
+        public Transform transform => gameObject.transform;
+        public Collider2D collider => gameObject.GetComponent<Collider2D>();
+        public Rigidbody2D rigidbody => gameObject.GetComponent<Rigidbody2D>();
+    }
+
+    public class Sprite : Object { }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class Material : Object
+    {
+        public Texture mainTexture;
+        public void SetTexture(string name, Texture value) => mainTexture = value;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public Material material;
+    }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+    public class MeshRenderer : Renderer { }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public float characterSize = 1;
+        public Color color = Color.white;
+    }
+
+    public class Animator : Behaviour
+    {
+        public void Play(string state) { }
+        public void SetTrigger(string name) { }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public int playCount { get; private set; }
+        float rate = 10;
+        public void Play() { isPlaying = true; playCount++; }
+        public void Stop() => isPlaying = false;
+        public EmissionModule emission => new EmissionModule(this);
+
+        public struct EmissionModule
+        {
+            readonly ParticleSystem system;
+            internal EmissionModule(ParticleSystem s) { system = s; }
+            public MinMaxCurve rateOverTime
+            {
+                get => new MinMaxCurve(system.rate);
+                set => system.rate = value.constant;
+            }
+        }
+
+        public struct MinMaxCurve
+        {
+            public float constant;
+            public MinMaxCurve(float constant) { this.constant = constant; }
+        }
+    }
+}

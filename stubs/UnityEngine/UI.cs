@@ -1,0 +1,162 @@
+// Stand-in for Unity's UI and event system (UnityEngine.UI, UnityEngine.Events,
+// UnityEngine.EventSystems): graphics, images, texts, buttons, input fields, sliders, toggles,
+// the canvas scaler and UnityEvent. Clicks come from the host (Click).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+        public int listenerCount => listeners.Count;
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke(T0 arg) { foreach (var l in listeners.ToList()) l(arg); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake() { }
+        protected virtual void OnEnable() { }
+        protected virtual void Start() { }
+        protected virtual void OnDisable() { }
+        public virtual bool IsActive() => isActiveAndEnabled;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+    using UnityEngine.EventSystems;
+
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+        public bool preserveAspect;
+        public virtual void SetNativeSize() { }
+    }
+    public class RawImage : MaskableGraphic { public Texture texture; }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+        public Image image
+        {
+            get => (targetGraphic ?? (targetGraphic = GetComponent<Image>())) as Image;
+            set => targetGraphic = value;
+        }
+        public bool IsInteractable() => interactable;
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        /// <summary>A player's click: only an active, interactable button answers.</summary>
+        public bool Click()
+        {
+            if (!IsActive() || !IsInteractable()) return false;
+            onClick.Invoke();
+            return true;
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public string text = "";
+        public Text textComponent;
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue = 0, maxValue = 1;
+        float current;
+        public float value
+        {
+            get => current;
+            set
+            {
+                var v = Mathf.Clamp(value, minValue, maxValue);
+                if (v == current) return;
+                current = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
+
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
+        bool on;
+        public bool isOn
+        {
+            get => on;
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (on && group != null)
+                    foreach (var other in Engine.AllObjects().SelectMany(g => g.components).OfType<Toggle>().Where(t => t != this && t.group == group))
+                        other.isOn = false;
+                onValueChanged.Invoke(on);
+            }
+        }
+
+        /// <summary>A player's click flips it, unless it is the one that stays on in its group.</summary>
+        public bool Click()
+        {
+            if (!IsActive() || !IsInteractable()) return false;
+            if (on && group != null && !group.allowSwitchOff) return true;
+            isOn = !on;
+            return true;
+        }
+    }
+
+    public class CanvasScaler : UIBehaviour { public float matchWidthOrHeight; }
+}
+
+namespace UnityEngine
+{
+    public class Canvas : Behaviour { }
+}
