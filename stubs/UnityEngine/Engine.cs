@@ -147,7 +147,12 @@ namespace UnityEngine
         static bool IsLive(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
         internal static void Register(GameObject go) => objects.Add(go);
+
+        /// <summary>The first live component of this type in the scene.</summary>
+        public static Component Find(Type type) => AllObjects().SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(g => !g.destroyed).ToList();
+        /// <summary>Every live object of the loaded scenes.</summary>
+        public static IEnumerable<GameObject> Objects() => AllObjects();
 
         internal static void ComponentAdded(Component c)
         {

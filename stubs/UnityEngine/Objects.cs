@@ -77,6 +77,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform)) return transform as RectTransform ?? RectTransform.Replace(transform);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             Engine.ComponentAdded(c);
@@ -174,6 +175,18 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
+        /// <summary>A RectTransform takes the place of the object's Transform, keeping its place in the hierarchy.</summary>
+        internal static RectTransform Replace(Transform t)
+        {
+            var rt = new RectTransform { localPosition = t.localPosition, localScale = t.localScale, parentT = t.parentT, children = t.children };
+            rt.Attach(t.gameObject);
+            t.gameObject.components.Remove(rt);
+            t.gameObject.components[0] = rt;
+            if (t.parentT != null) t.parentT.children[t.parentT.children.IndexOf(t)] = rt;
+            foreach (var child in rt.children) child.parentT = rt;
+            return rt;
+        }
+
         public Vector2 sizeDelta;
         public Vector2 anchoredPosition;
     }

@@ -91,7 +91,8 @@ namespace UnityEngine.UI
         public bool Click()
         {
             if (!IsActive() || !IsInteractable()) return false;
-            onClick.Invoke();
+            try { onClick.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
             return true;
         }
     }
@@ -148,7 +149,8 @@ namespace UnityEngine.UI
         {
             if (!IsActive() || !IsInteractable()) return false;
             if (on && group != null && !group.allowSwitchOff) return true;
-            isOn = !on;
+            try { isOn = !on; }
+            catch (Exception e) { Debug.LogException(e); }
             return true;
         }
     }
