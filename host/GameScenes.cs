@@ -32,10 +32,10 @@ namespace Host
             ["pnl_continue"] = new[] { "continueBg", "continueBtn", "contineuHeartbtn", "noThanks", "heart_myCount", "contheartCount",
                 "reqHeartForCont", "img_counter", "txt_counter" },
             ["pnl_challengeGameIn"] = new[] { "challenge_progress", "colorfull_start", "colorfull_end", "white_start", "white_end",
-                "challengeHome", "challengeBigBaloons", "challenge_succ" },
+                "challengeHome", "challengeBigBaloons" },
             ["pnl_challengeSucc"] = new[] { "nextChallenge", "homeChallenge", "challengeResult" },
             ["pnl_newYear"] = new[] { "playCanvas", "okCanvas", "timetxt" },
-            ["pnl_newYearGameIn"] = new[] { "newYear_progress", "colorfull_NYstart", "colorfull_NYend", "white_NYstart", "white_NYend", "newYearHome" },
+            ["pnl_newYearGameIn"] = new[] { "newYear_progress", "colorfull_NYstart", "colorfull_NYend", "white_NYstart", "white_NYend", "newYearHome", "challenge_succ" },
             ["seasonGameIn"] = new[] { "seasonProgress", "seasonLevel_start", "seasonLevel_end", "scoreSeason" },
             ["pnl_SeasonSuccess"] = new[] { "seasonSuccessBG", "seasonSuccessText", "season_success", "white_endseason_global" },
             ["pnl_season"] = new[] { "activeSubs", "deactiveSubs", "seasonBest", "seasonAttempt", "spaceBest", "spaceAttempt", "seasonHome",
@@ -143,17 +143,17 @@ namespace Host
             var spawner = new GameObject("LevelSpawner", typeof(LevelSpawner));
             var ui = canvas.AddComponent<UIManager>();
             canvas.AddComponent<IphoneXScaler>();
-            named["pnl_continue"].AddComponent<ContinueTimer>();
+            managers.AddComponent<ContinueTimer>();
             named["pnl_season"].AddComponent<SeasonTimer>();
             named["pnl_newYear"].AddComponent<NewYearScript>();
             named["pnl_balloonSelection"].AddComponent<SkinToggle>();
-            var missions = named["pnl_mission"].AddComponent<MissionManager>();
+            var missions = managers.AddComponent<MissionManager>();
             missions.pnl_mission = named["pnl_mission"];
             missions.hss = missions.gameObject.AddComponent<HorizontalScrollSnap>();
 
             var player = new GameObject("Player", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(PlayerController)) { tag = "Player" };
             player.GetComponent<PlayerController>().coll = player.GetComponent<CircleCollider2D>();
-            var shield = BuildShield();
+            var shield = BuildShield(camera.transform);
             ui.canvasScaler = canvas.GetComponent<CanvasScaler>();
             spawner.GetComponent<LevelSpawner>().go_first_short = LevelPrefab("FirstShort", 0);
             spawner.GetComponent<LevelSpawner>().go_first_long = LevelPrefab("FirstLong", 0);
@@ -170,7 +170,7 @@ namespace Host
 
             foreach (var component in new Object[] { managers.GetComponent<GameManager>(), ui, spawner.GetComponent<LevelSpawner>(), player.GetComponent<PlayerController>(),
                 shield.GetComponent<TouchController>(), missions, managers.GetComponent<ChallengeManager>(), managers.GetComponent<ABTesting>(),
-                named["pnl_continue"].GetComponent<ContinueTimer>(), named["pnl_season"].GetComponent<SeasonTimer>(), named["pnl_newYear"].GetComponent<NewYearScript>(),
+                managers.GetComponent<ContinueTimer>(), named["pnl_season"].GetComponent<SeasonTimer>(), named["pnl_newYear"].GetComponent<NewYearScript>(),
                 named["pnl_balloonSelection"].GetComponent<SkinToggle>(), managers.GetComponent<ScoreHandler>(), ui.GetComponent<IphoneXScaler>() })
                 Fill(component, canvas.transform);
 
@@ -195,7 +195,7 @@ namespace Host
         }
 
         /// <summary>The shield: one collider, sprite and scale per protector (TouchController.properties).</summary>
-        static GameObject BuildShield()
+        static GameObject BuildShield(Transform camera)
         {
             var shield = new GameObject("Shield", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(TouchController));
             shield.GetComponent<Rigidbody2D>().gravityScale = 0;
@@ -213,6 +213,9 @@ namespace Host
                 };
             }).ToArray();
             touch.activeCollider = touch.properties[0].collider;
+            // The shield and its debug markers move with the camera: TouchController works in camera space.
+            foreach (var marker in new[] { shield, Object("go_ft", null), Object("go_lt", null), Object("go_or", null) })
+                marker.transform.SetParent(camera, false);
             return shield;
         }
 

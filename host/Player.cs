@@ -12,11 +12,11 @@ namespace Host
     public static class Player
     {
         /// <summary>Starts the game as the engine does: a fresh engine, the first scene, one frame.</summary>
-        public static void Launch(string prefsFile)
+        public static void Launch(string prefsFile, int width = 1080, int height = 1920)
         {
             PlayerPrefs.Open(prefsFile);
             Engine.Reset();
-            UnityEngine.Screen.SetResolution(1080, 1920, true);
+            UnityEngine.Screen.SetResolution(width, height, true);
             GameScenes.Register();
             Engine.LoadSceneNow("Entrance");
             Engine.Run(0.1f);

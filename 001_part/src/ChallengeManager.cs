@@ -18,8 +18,11 @@ public class ChallengeManager : MonoBehaviour
     /// Steps already passed before a continue; the progress bars start from this share.
     /// </summary>
     public static int cont_passed_count;
-    public static int challenge_life;
-    public static int newyear_life;
+    /// <summary>
+    /// A run has one life; the season routine reads challenge_life too.
+    /// </summary>
+    public static int challenge_life = 1;
+    public static int newyear_life = 1;
     /// <summary>
     /// Set by the first touch of a run; the level routines wait for it.
     /// </summary>
