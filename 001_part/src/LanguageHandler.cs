@@ -251,6 +251,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          SP.Add(KEY_FREETRIAL,"3 Tage kostenlose Testversion".ToUpper());
          SP.Add(KEY_THENXPRICE,"Entonces X% por semana");
          SP.Add(KEY_PREM_ONLY,"solamente Premium".ToUpper());
+         SP.Add(KEY_CHALLENCE,"COMPLETA X NIVELES DE DESAFÍO");
  
 
 
@@ -306,6 +307,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          DE.Add(KEY_FREETRIAL,"3 Tage kostenlose Testversion".ToUpper());
          DE.Add(KEY_THENXPRICE,"Dann X% pro Woche");
          DE.Add(KEY_PREM_ONLY,"Nur Premium".ToUpper());
+         DE.Add(KEY_CHALLENCE,"SCHLIESSE X HERAUSFORDERUNGEN AB");
  
 
 
@@ -360,6 +362,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         FR.Add(KEY_FREETRIAL,"3 jours d'essai gratuit".ToUpper());
         FR.Add(KEY_THENXPRICE,"Puis X% par semaine".ToUpper());
         FR.Add(KEY_PREM_ONLY,"Premium Seulement".ToUpper());
+        FR.Add(KEY_CHALLENCE,"TERMINE X NIVEAUX DE DÉFI");
 
 
 
@@ -412,6 +415,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          PT.Add(KEY_FREETRIAL,"3 DIAS DE TESTE GRATUITO".ToUpper());
          PT.Add(KEY_THENXPRICE,"Então X% por semana".ToUpper());
          PT.Add(KEY_PREM_ONLY,"Apenas Premium".ToUpper());
+         PT.Add(KEY_CHALLENCE,"CONCLUA X NÍVEIS DE DESAFIO");
 
 
 
@@ -463,6 +467,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          JP.Add(KEY_FREETRIAL,"3日間無料トライアル".ToUpper());
          JP.Add(KEY_THENXPRICE,"毎週X%回");
          JP.Add(KEY_PREM_ONLY,"プレミアムのみ".ToUpper());
+         JP.Add(KEY_CHALLENCE,"チャレンジレベルをX個クリア");
 
 
 
@@ -513,6 +518,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          KR.Add(KEY_FREETRIAL,"3 일 무료 평가판".ToUpper());
          KR.Add(KEY_THENXPRICE,"그 다음 주 당 X%");
          KR.Add(KEY_PREM_ONLY,"프리미엄 전용".ToUpper());
+         KR.Add(KEY_CHALLENCE,"챌린지 레벨 X개 완료");
 
 
         Dictionary<string,string> CN = new Dictionary<string, string>();
@@ -559,6 +565,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          CN.Add(KEY_FREETRIAL,"3天免费试用".ToUpper());
          CN.Add(KEY_THENXPRICE,"然后每周 X%");
          CN.Add(KEY_PREM_ONLY,"仅限高级版".ToUpper());
+         CN.Add(KEY_CHALLENCE,"完成 X 个挑战关卡");
 
 
 
@@ -609,6 +616,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         RU.Add(KEY_FREETRIAL,"3 ДНЯ БЕСПЛАТНО".ToUpper());
         RU.Add(KEY_THENXPRICE,"затем X% в неделю");
         RU.Add(KEY_PREM_ONLY,"Только Premium".ToUpper());
+        RU.Add(KEY_CHALLENCE,"ПРОЙДИТЕ X УРОВНЕЙ ИСПЫТАНИЙ");
 
 
 
