@@ -320,7 +320,7 @@ namespace Host
                 else if (typeof(Component).IsAssignableFrom(t) && t.Assembly == gameAssembly) f.SetValue(target, Engine.Find(t));
                 else if (t == typeof(GameObject)) f.SetValue(target, Existing(f.Name, parent));
                 else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) f.SetValue(target, UiObject(f.Name, t, parent));
-                else if (t.IsClass && t.IsSerializable && !t.IsArray && t.Assembly == gameAssembly && !t.IsGenericType)
+                else if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsArray && t.Assembly == gameAssembly && !t.IsGenericType)
                 {
                     value ??= Activator.CreateInstance(t);
                     f.SetValue(target, value);

@@ -32,6 +32,7 @@ public static class IronSourceAdUnits
     public static string INTERSTITIAL = "interstitial";
 }
 
+#pragma warning disable CS0414 // the local ad source is never clicked
 public static class IronSourceEvents
 {
     public static event Action onRewardedVideoAdOpenedEvent, onRewardedVideoAdClosedEvent,

@@ -42,7 +42,6 @@ namespace UnityEngine
             Time.Reset();
             Input.mousePosition = Vector3.zero;
             Camera.mainCamera = null;
-            PlayerPrefs.Open(PlayerPrefs.FilePath);
             Application.platformOverride = null;
             Application.openedUrls.Clear();
             IronSource.Reset();
@@ -436,7 +435,7 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (t.Assembly != engineAssembly && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!Serializable(f.FieldType)) continue;
                     f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
@@ -447,7 +446,7 @@ namespace UnityEngine
             t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)
             || (t.IsArray && Serializable(t.GetElementType()))
             || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]))
-            || (t.IsClass && !t.IsGenericType && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t));
+            || (t.IsClass && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t));
 
         static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
         {
