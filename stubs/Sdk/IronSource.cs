@@ -12,8 +12,6 @@ public class IronSourceError
     public IronSourceError(int code, string description) { this.code = code; this.description = description; }
     public int code;
     public string description;
-    public int getCode() => code;
-    public string getDescription() => description;
 }
 
 public class IronSourcePlacement
@@ -40,8 +38,7 @@ public static class IronSourceEvents
     public static event Action<bool> onRewardedVideoAvailabilityChangedEvent;
     public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent, onRewardedVideoAdClickedEvent;
     public static event Action<IronSourceError> onRewardedVideoAdShowFailedEvent, onInterstitialAdLoadFailedEvent;
-    public static event Action onInterstitialAdClosedEvent, onInterstitialAdClickedEvent, onInterstitialAdShowSucceededEvent,
-        onInterstitialAdReadyEvent;
+    public static event Action onInterstitialAdClosedEvent, onInterstitialAdClickedEvent, onInterstitialAdShowSucceededEvent;
 
     internal static void Clear()
     {
@@ -49,7 +46,7 @@ public static class IronSourceEvents
         onRewardedVideoAvailabilityChangedEvent = null;
         onRewardedVideoAdRewardedEvent = onRewardedVideoAdClickedEvent = null;
         onRewardedVideoAdShowFailedEvent = onInterstitialAdLoadFailedEvent = null;
-        onInterstitialAdClosedEvent = onInterstitialAdClickedEvent = onInterstitialAdShowSucceededEvent = onInterstitialAdReadyEvent = null;
+        onInterstitialAdClosedEvent = onInterstitialAdClickedEvent = onInterstitialAdShowSucceededEvent = null;
     }
 
     internal static void RewardedShown(IronSourcePlacement p)
@@ -62,11 +59,7 @@ public static class IronSourceEvents
     }
     internal static void RewardedFailed(IronSourceError e) => onRewardedVideoAdShowFailedEvent?.Invoke(e);
     internal static void Availability(bool available) => onRewardedVideoAvailabilityChangedEvent?.Invoke(available);
-    internal static void InterstitialLoaded(bool ok)
-    {
-        if (ok) onInterstitialAdReadyEvent?.Invoke();
-        else onInterstitialAdLoadFailedEvent?.Invoke(new IronSourceError(509, "No ads to show"));
-    }
+    internal static void InterstitialLoadFailed() => onInterstitialAdLoadFailedEvent?.Invoke(new IronSourceError(509, "No ads to show"));
     internal static void InterstitialShown()
     {
         onInterstitialAdShowSucceededEvent?.Invoke();
@@ -128,7 +121,7 @@ public class IronSource
         Later(() =>
         {
             interstitialLoaded = adsAvailable;
-            IronSourceEvents.InterstitialLoaded(adsAvailable);
+            if (!adsAvailable) IronSourceEvents.InterstitialLoadFailed();
         });
     }
 

@@ -9,8 +9,6 @@ namespace UnityEngine.UI.Extensions
     public class HorizontalScrollSnap : MonoBehaviour
     {
         public int _currentPage;
-        public int CurrentPage => _currentPage;
-        public void GoToScreen(int page) => _currentPage = page;
     }
 }
 

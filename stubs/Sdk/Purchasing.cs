@@ -63,7 +63,6 @@ namespace UnityEngine.Purchasing
     {
         public decimal localizedPrice { get; internal set; }
         public string isoCurrencyCode { get; internal set; }
-        public string localizedPriceString => localizedPrice.ToString(CultureInfo.CurrentCulture) + " " + isoCurrencyCode;
     }
 
     public class Product

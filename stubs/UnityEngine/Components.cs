@@ -5,8 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum CollisionDetectionMode2D { None = 0, Discrete = 0, Continuous = 1 }
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum CollisionDetectionMode2D { Discrete, Continuous }
 
     public static class Physics2D
     {
@@ -19,29 +18,19 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1;
         public float mass = 1;
-        public bool isKinematic;
-        public bool simulated = true;
-        public RigidbodyType2D bodyType;
         public CollisionDetectionMode2D collisionDetectionMode;
 
         /// <summary>Moves the object by its velocity, after gravity, for dt seconds.</summary>
         internal void Simulate(float dt)
         {
-            if (!simulated || bodyType == RigidbodyType2D.Static) return;
-            if (!isKinematic && bodyType == RigidbodyType2D.Dynamic) velocity += Physics2D.gravity * gravityScale * dt;
+            velocity += Physics2D.gravity * gravityScale * dt;
             transform.position += (Vector3)(velocity * dt);
-            transform.eulerAngles.z += angularVelocity * dt;
         }
     }
 
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger;
-        public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
-    }
+    public class Collider2D : Behaviour { }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
-    public class PolygonCollider2D : Collider2D { }
 
     public class Joint2D : Behaviour { public Rigidbody2D connectedBody; }
     public class HingeJoint2D : Joint2D { }
@@ -50,9 +39,6 @@ namespace UnityEngine
     {
         public Collision2D(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; }
-        public Transform transform => gameObject.transform;
-        public Collider2D collider => gameObject.GetComponent<Collider2D>();
-        public Rigidbody2D rigidbody => gameObject.GetComponent<Rigidbody2D>();
     }
 
     public class Sprite : Object { }
@@ -84,19 +70,13 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class Animator : Behaviour
-    {
-        public void Play(string state) { }
-        public void SetTrigger(string name) { }
-    }
+    public class Animator : Behaviour { }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int playCount { get; private set; }
         float rate = 10;
-        public void Play() { isPlaying = true; playCount++; }
-        public void Stop() => isPlaying = false;
+        public void Play() => isPlaying = true;
         public EmissionModule emission => new EmissionModule(this);
 
         public struct EmissionModule

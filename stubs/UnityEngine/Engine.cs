@@ -21,7 +21,6 @@ namespace UnityEngine
         static readonly List<(Object obj, float due)> timedDestroys = new List<(Object, float)>();
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly List<string> sceneOrder = new List<string>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static readonly List<Action<float>> tickers = new List<Action<float>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -37,7 +36,7 @@ namespace UnityEngine
         public static void Reset()
         {
             objects.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear();
-            timedDestroys.Clear(); pendingDestroys.Clear(); scenes.Clear(); sceneOrder.Clear(); assets.Clear();
+            timedDestroys.Clear(); pendingDestroys.Clear(); scenes.Clear(); assets.Clear();
             tickers.Clear(); Exceptions.Clear(); pendingScene = null; loading = 0; FrameCount = 0; ActiveScene = null;
             Time.Reset();
             Input.mousePosition = Vector3.zero;
@@ -53,8 +52,7 @@ namespace UnityEngine
             Soomla.Traceback.SoomlaTraceback.integrations.Clear();
         }
 
-        public static void RegisterScene(string name, Action build) { scenes[name] = build; sceneOrder.Add(name); }
-        internal static string SceneName(int index) => sceneOrder[index];
+        public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
         /// <summary>Registers a prefab or other asset that Resources.Load finds under this path.</summary>
         public static void RegisterAsset(string path, Object asset) => assets[path] = asset;
@@ -217,11 +215,6 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e); }
         }
 
-        internal static void SendMessage(GameObject go, string name, object arg, bool requireReceiver)
-        {
-            foreach (var c in go.components.OfType<MonoBehaviour>().ToList()) Send(c, name, arg);
-        }
-
         /// <summary>Reports a physics contact between two objects: each side's scripts get the message.</summary>
         public static void Contact(GameObject a, GameObject b, bool trigger)
         {
@@ -308,8 +301,7 @@ namespace UnityEngine
                 {
                     WaitForSeconds _ => Time.time >= c.resumeAt,
                     WaitForSecondsRealtime _ => Time.realtimeSinceStartup >= c.resumeAt,
-                    WaitUntil u => Check(u.predicate, true),
-                    WaitWhile w => Check(w.predicate, false),
+                    WaitUntil u => Check(u.predicate),
                     Coroutine other => other.done,
                     _ => true,
                 };
@@ -322,9 +314,9 @@ namespace UnityEngine
             }
         }
 
-        static bool Check(Func<bool> predicate, bool want)
+        static bool Check(Func<bool> predicate)
         {
-            try { return predicate() == want; }
+            try { return predicate(); }
             catch (Exception e) { Debug.LogException(e); return false; }
         }
 
@@ -335,7 +327,6 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { owner = owner, name = name, due = Time.time + time, repeat = repeat });
         internal static void CancelInvoke(MonoBehaviour owner, string name) =>
             invokes.RemoveAll(i => i.owner == owner && (name == null || i.name == name));
-        internal static bool IsInvoking(MonoBehaviour owner, string name) => invokes.Any(i => i.owner == owner && i.name == name);
 
         static void RunInvokes()
         {
@@ -498,10 +489,5 @@ namespace UnityEngine
     {
         internal readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-    }
-    public sealed class WaitWhile
-    {
-        internal readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
     }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static void Destroy(Object obj, float t = 0) => Engine.ScheduleDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
             var go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -33,13 +32,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var copy = (T)Engine.Clone(original, null);
-            ((copy as GameObject)?.transform ?? (copy as Component).transform).position = position;
-            return copy;
-        }
-        public static T FindObjectOfType<T>() where T : Object => Engine.AllObjects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -73,7 +65,6 @@ namespace UnityEngine
             if (was != activeInHierarchy) Engine.ActivityChanged(this, !was);
         }
 
-        public bool CompareTag(string t) => tag == t;
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
@@ -99,13 +90,6 @@ namespace UnityEngine
             list.AddRange(g.components.OfType<T>());
             foreach (var child in g.transform.children.ToList()) Collect(child.gameObject, includeInactive, list);
         }
-
-        public void SendMessage(string method, object value = null) => Engine.SendMessage(this, method, value, false);
-        public void BroadcastMessage(string method, object value = null)
-        {
-            foreach (var t in GetComponentsInChildren<Transform>()) Engine.SendMessage(t.gameObject, method, value, false);
-        }
-        public static GameObject Find(string name) => Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     }
 
     public class Component : Object
@@ -117,24 +101,16 @@ namespace UnityEngine
         public override string name { get => owner.name; set => owner.name = value; }
         public string tag { get => owner.tag; set => owner.tag = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type t) => owner.GetComponent(t);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public bool CompareTag(string t) => owner.tag == t;
-        public void SendMessage(string method, object value = null) => owner.SendMessage(method, value);
-        public void BroadcastMessage(string method, object value = null) => owner.BroadcastMessage(method, value);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentT;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles;
 
         /// <summary>World position: the parent's world position plus the local position.</summary>
         public Vector3 position
@@ -169,12 +145,11 @@ namespace UnityEngine
             }
             return t;
         }
-        public void Translate(Vector3 v) => localPosition += v;
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform
     {
+        public Vector2 sizeDelta;
         /// <summary>A RectTransform takes the place of the object's Transform, keeping its place in the hierarchy.</summary>
         internal static RectTransform Replace(Transform t)
         {
@@ -187,8 +162,6 @@ namespace UnityEngine
             return rt;
         }
 
-        public Vector2 sizeDelta;
-        public Vector2 anchoredPosition;
     }
 
     public class Behaviour : Component
@@ -225,13 +198,9 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-        public static void print(object message) => Debug.Log(message);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

@@ -15,23 +15,19 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         /// <summary>Scaled seconds since start.</summary>
         public static float time { get; private set; }
-        public static float unscaledTime => realtimeSinceStartup;
         public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount => Engine.FrameCount;
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             realtimeSinceStartup += dt;
         }
         internal static void Reset()
         {
-            timeScale = 1; fixedDeltaTime = 0.02f; deltaTime = 0; unscaledDeltaTime = 0; time = 0; realtimeSinceStartup = 0;
+            timeScale = 1; fixedDeltaTime = 0.02f; deltaTime = 0; time = 0; realtimeSinceStartup = 0;
         }
     }
 
@@ -133,8 +129,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Remove(key); store.floats[key] = value; }
         public static void SetString(string key, string value) { Remove(key); store.strings[key] = value; }
         public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
-        public static void DeleteKey(string key) => Remove(key);
-        public static void DeleteAll() { store = new Store(); dirty = true; }
         public static void Save() { dirty = true; Flush(); }
 
         static void Remove(string key)
@@ -157,8 +151,6 @@ namespace UnityEngine
         public static TextWriter writer;
 
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
-        public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogException(Exception e)
         {
@@ -187,7 +179,6 @@ namespace UnityEngine
     {
         internal static Camera mainCamera;
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public Color backgroundColor;
 
         public static Camera main =>
@@ -209,13 +200,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; }
-
     public static class SceneManager
     {
         /// <summary>Loads the scene the host registered under this name at the end of the frame.</summary>
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-        public static void LoadScene(int index) => Engine.RequestScene(Engine.SceneName(index));
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
     }
 }

@@ -15,10 +15,8 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
-        public int listenerCount => listeners.Count;
     }
 
     [Serializable]
@@ -51,7 +49,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform => transform as RectTransform;
     }
     public class MaskableGraphic : Graphic { }
 
@@ -59,15 +56,12 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public float fillAmount = 1;
-        public bool preserveAspect;
         public virtual void SetNativeSize() { }
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : UIBehaviour
@@ -100,26 +94,13 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text = "";
-        public Text textComponent;
     }
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0, maxValue = 1;
         float current;
-        public float value
-        {
-            get => current;
-            set
-            {
-                var v = Mathf.Clamp(value, minValue, maxValue);
-                if (v == current) return;
-                current = v;
-                onValueChanged.Invoke(v);
-            }
-        }
+        /// <summary>Between 0 and 1.</summary>
+        public float value { get => current; set => current = Mathf.Clamp01(value); }
     }
 
     public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
