@@ -24,7 +24,7 @@ namespace Host
             ["Canvas"] = new[] { "TopContainer", "pnl_main", "pnl_gameIn", "pnl_gameOver", "pnl_continue", "pnl_challengeGameIn",
                 "pnl_challengeSucc", "pnl_challengeFail", "pnl_newYear", "pnl_newYearGameIn", "pnl_nextLevel", "pnl_androidRateUs",
                 "seasonGameIn", "pnl_SeasonSuccess", "pnl_season", "subscription", "pnl_balloonSelection", "handAnim" },
-            ["TopContainer"] = new[] { "best", "heartCount", "btn_getHeart", "slowToggle", "slow" },
+            ["TopContainer"] = new[] { "best", "heartCount", "btn_getHeart", "slowToggle" },
             ["pnl_main"] = new[] { "logo", "play", "challenge", "crntChallenceNumber", "season", "seasonImage", "seasonGlow", "seasonNew",
                 "btn_newYear", "missions", "rate", "leaderboard", "restore", "removeAds", "input", "setLevel", "themes", "languages", "txt_testGroup" },
             ["pnl_gameIn"] = new[] { "gameInScore", "gameInLevel", "txt_protectBalloon", "flash", "progress" },
@@ -161,10 +161,10 @@ namespace Host
             var confetti = Object("confetti", null);
             for (int i = 0; i < 2; i++) new GameObject("Confetti" + i, typeof(ParticleSystem)).transform.SetParent(confetti.transform);
 
+            Object("bgSeason", null).AddComponent<SpriteRenderer>();
             // Themed art: the background sprite and one themed image.
             var bg = Object("bg", null);
             bg.AddComponent<SpriteRenderer>();
-            Object("bgSeason", null).AddComponent<SpriteRenderer>();
             bg.AddComponent<ThemeSpriteRenderer>().Theme_sp = Sprites("theme", ThemeCount);
             Object("themeImage", canvas.transform).AddComponent<ThemeImage>().Theme_sp = Sprites("theme", ThemeCount);
 
@@ -184,8 +184,8 @@ namespace Host
             skins.tgl_balloon.group = skins.tgl_protector.group = group;
             skins.tgl_balloon.isOn = true;
 
-            BuildSkinPanels<BalloonSelectionPanel>("Balloon", BalloonCount, missions.content_ballon, ui.btns.selectBalloon);
-            BuildSkinPanels<ProtectorSelectionPanel>("Protector", ProtectorCount, missions.content_protector, ui.btns.selectProtector);
+            BuildSkinPanels("Balloon", BalloonCount, missions.content_ballon);
+            BuildSkinPanels("Protector", ProtectorCount, missions.content_protector);
             BuildMissions(missions);
             missions.baloonsNew = Enumerable.Range(0, BalloonCount).Select(i => new Texture2D { name = "balloon" + i }).ToArray();
             missions.protectorNew = Enumerable.Range(0, ProtectorCount).Select(i => new Texture2D { name = "protector" + i }).ToArray();
@@ -220,7 +220,7 @@ namespace Host
         }
 
         /// <summary>The balloon and protector pickers: a panel per skin with its number and unlock data.</summary>
-        static void BuildSkinPanels<T>(string prefix, int count, RectTransform content, Button select) where T : MonoBehaviour
+        static void BuildSkinPanels(string prefix, int count, RectTransform content)
         {
             var big = prefix == "Balloon" ? "img_bigBaloon" : "img_bigProtector";
             var bigImage = Place(big).AddComponent<Image>();
