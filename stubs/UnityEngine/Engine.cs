@@ -197,10 +197,9 @@ namespace UnityEngine
         /// <summary>Calls a message on one component if it has it; an exception is logged and the frame goes on.</summary>
         internal static void Send(Component c, string name, object arg = null)
         {
-            var m = FindMethod(c.GetType(), name, 1);
-            if (m == null || arg == null || !m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) m = FindMethod(c.GetType(), name, 0);
-            else { Call(c, m, new[] { arg }); return; }
-            if (m != null) Call(c, m, null);
+            var withArg = FindMethod(c.GetType(), name, 1);
+            if (withArg != null && withArg.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) Call(c, withArg, new[] { arg });
+            else if (FindMethod(c.GetType(), name, 0) is MethodInfo plain) Call(c, plain, null);
         }
 
         static object Call(object target, MethodInfo m, object[] args)
@@ -219,16 +218,14 @@ namespace UnityEngine
         public static void Contact(GameObject a, GameObject b, bool trigger)
         {
             if (!Touchable(a) || !Touchable(b)) return;
-            if (trigger)
+            void Tell(GameObject to, GameObject other)
             {
-                foreach (var c in a.components.OfType<MonoBehaviour>().Where(IsLive).ToList()) Send(c, "OnTriggerEnter2D", b.GetComponent<Collider2D>());
-                foreach (var c in b.components.OfType<MonoBehaviour>().Where(IsLive).ToList()) Send(c, "OnTriggerEnter2D", a.GetComponent<Collider2D>());
+                foreach (var c in to.components.OfType<MonoBehaviour>().Where(IsLive).ToList())
+                    if (trigger) Send(c, "OnTriggerEnter2D", other.GetComponent<Collider2D>());
+                    else Send(c, "OnCollisionEnter2D", new Collision2D(other));
             }
-            else
-            {
-                foreach (var c in a.components.OfType<MonoBehaviour>().Where(IsLive).ToList()) Send(c, "OnCollisionEnter2D", new Collision2D(b));
-                foreach (var c in b.components.OfType<MonoBehaviour>().Where(IsLive).ToList()) Send(c, "OnCollisionEnter2D", new Collision2D(a));
-            }
+            Tell(a, b);
+            Tell(b, a);
         }
 
         static bool Touchable(GameObject g) =>
