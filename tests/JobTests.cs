@@ -130,18 +130,19 @@ public class JobTests : GameTest
         Assert.Equal(GameManager.Mode.NewYear, GameManager.instance.mode);
         Assert.True(Shown("pnl_newYearGameIn"));
         Do("down 540 1500", "wait 75");
-        Assert.Equal(5, ChallengeManager.crnt_newyear_step);
+        Assert.Equal(5, GameManager.instance.components.levelSpawner.list_createdLevels.Count);
         Assert.True(Shown("challenge_succ"));
     }
 
     [Fact]
     public void BalloonSkins_UnlockRulesProgressSelectAndAds()
     {
-        Launch(() => PlayerPrefs.SetInt("best", 600));
-        Do("tap missions", "wait 0.1", "tap Balloon02", "wait 0.1");
-        Assert.Equal("Score 1000 Points", Obj("Balloon02").transform.Find("txt_progress").GetComponent<Text>().text);
+        Launch(() => PlayerPrefs.SetInt("best", 499));
+        Do("tap missions", "wait 0.1", "tap Balloon01", "wait 0.1");
+        Assert.Equal("Score 500 Points", Obj("Balloon01").transform.Find("txt_progress").GetComponent<Text>().text);
         Assert.False(UI.btns.selectBalloon.interactable);
 
+        Do("tap closeSkins", "tap play", "down 540 1500", "wait 50", "hit", "wait 5", "tap missions", "wait 0.1");
         Do("tap Balloon01", "tap selectBalloon", "wait 0.1");
         Assert.Equal(1, PlayerPrefs.GetInt("selectedChar"));
         Assert.Equal("SELECTED", Text("lbl_selectBalloon"));
@@ -158,7 +159,11 @@ public class JobTests : GameTest
     [Fact]
     public void Protectors_ChoosingOneAppliesItsSpriteScaleAndCollider()
     {
-        Launch(() => PlayerPrefs.SetInt("attempt", 4));
+        Launch(() =>
+        {
+            PlayerPrefs.SetInt("attempt", 4);
+            PlayerPrefs.SetInt("crntChallange", 5);
+        });
         Do("tap missions", "tap tgl_protector", "wait 0.1", "tap Protector02");
         Assert.False(UI.btns.selectProtector.interactable);
         Assert.True(Shown("buySubscriptionForProtector"));
@@ -192,7 +197,9 @@ public class JobTests : GameTest
         Assert.Equal("DE", PlayerPrefs.GetString("language"));
         Assert.Equal(LanguageHandler.all_dics["DE"]["endless"], Text("lbl_endless"));
 
-        Do("tap lang_JP", "wait 0.1");
+        Do("tap lang_JP");
+        Relaunch();
+        Do("wait 0.1");
         foreach (var text in Engine.Objects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<LanguageText>()).Where(t => t != null && t.KEY != ""))
             Assert.StartsWith(LanguageHandler.all_dics["JP"][text.KEY].Split('X')[0], text.GetComponent<Text>().text);
     }
@@ -250,7 +257,7 @@ public class JobTests : GameTest
         Launch(() => PlayerPrefs.SetInt("attempt", 4));
         Do("tap play", "wait 15", "hit", "wait 3");
         Assert.Contains(("Level_Suc_0", "win", (object)1), FirebaseAnalytics.logged);
-        Assert.Contains("ADJUST_GAME_OVER_TOKEN", Adjust.tracked);
+        Assert.Contains(AnalyticsManager.ADJUST_KEY_GAMEOVER, Adjust.tracked);
     }
 
     [Fact]

@@ -44,7 +44,7 @@ public class RuleTests : GameTest
         Do("tap season", "tap buySubscriptionOnMenu");
         Relaunch();
         Do("tap missions", "tap tgl_protector", "wait 0.1");
-        var unlocked = new[] { 0, 2, 3, 4, 5, 6, 7, 9, 13, 14 };
+        var unlocked = new[] { 0, 1, 2, 3, 6, 9, 13, 14 };
         for (int i = 0; i < 15; i++)
             Assert.Equal(unlocked.Contains(i), Get<ProtectorSelectionPanel>("Protector" + i.ToString("00")).isDone);
     }

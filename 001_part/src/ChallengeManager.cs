@@ -119,9 +119,12 @@ public class ChallengeManager : MonoBehaviour
     public void OpenPanelCompleted(bool isSucc)
     {
         var panels = GameManager.instance.components.uiManager.panels;
+        GameManager.isContinueUsed = false;
+        cont_passed_count = 0;
         if (GameManager.instance.mode == GameManager.Mode.NewYear)
         {
             panels.challenge_succ.SetActive(isSucc);
+            crnt_newyear_step = 0;
             return;
         }
 
@@ -134,7 +137,6 @@ public class ChallengeManager : MonoBehaviour
         AnalyticsManager.instance.SendChalengeEvent(crnt_challenge_no, isSucc);
 
         crnt_challenge_step = 0;
-        cont_passed_count = 0;
     }
 
     /// <summary>

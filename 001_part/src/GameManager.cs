@@ -116,7 +116,7 @@ public class GameManager : MonoBehaviour
         components.touchController.SetActive(false);
         components.uiManager.GameOverAnim();
         components.playerController.onGameOver();
-        AnalyticsManager.instance.sendAdjustEvent("ADJUST_GAME_OVER_TOKEN");
+        AnalyticsManager.instance.sendAdjustEvent(AnalyticsManager.ADJUST_KEY_GAMEOVER);
 
         bestHeight = bestHeight + Camera.main.transform.position.y;
     }

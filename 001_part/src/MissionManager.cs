@@ -70,9 +70,7 @@ public class MissionManager : MonoBehaviour
 
 
             }
-            // This loop searches the balloon content, so it finds protector panels only if they
-            // sit under that container.
-            foreach (ProtectorSelectionPanel mP in content_ballon.gameObject.GetComponentsInChildren<ProtectorSelectionPanel>())
+            foreach (ProtectorSelectionPanel mP in content_protector.gameObject.GetComponentsInChildren<ProtectorSelectionPanel>())
             {
 
                 mP.checkRule();
@@ -141,8 +139,8 @@ public class MissionManager : MonoBehaviour
 
     public void OpenMissonsPanel()
     {
-        checkRules();
         pnl_balloonSelection.SetActive(true);
+        checkRules();
     }
 
 

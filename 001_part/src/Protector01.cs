@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// Unlocked while the current challenge is at or below total.
+/// Unlocked once the current challenge is at or above total.
 /// </summary>
 public class Protector01 : ProtectorSelectionPanel
 {
@@ -14,7 +14,7 @@ public class Protector01 : ProtectorSelectionPanel
     public bool MyRule()
     {
 
-        return SaveLoadManager.getCurrentChallenge() <= total;
+        return SaveLoadManager.getCurrentChallenge() >= total;
 
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Unlocked while the current challenge is at or below total.
+/// Unlocked once the current challenge is at or above total.
 /// </summary>
 public class Protector05 : ProtectorSelectionPanel
 {
@@ -16,6 +16,6 @@ public class Protector05 : ProtectorSelectionPanel
     public bool MyRule()
     {
 
-        return SaveLoadManager.getCurrentChallenge() <= total;
+        return SaveLoadManager.getCurrentChallenge() >= total;
     }
 }

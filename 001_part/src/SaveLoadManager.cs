@@ -274,12 +274,14 @@ public class SaveLoadManager : MonoBehaviour
 
 
     /// <summary>
-    /// Maps the device language to a two-letter code, with English as the fallback; the saved
-    /// language key is never read here.
+    /// The language the player saved; else the device language as a two-letter code, with English
+    /// as the fallback.
     /// </summary>
     public static string getLanguage()
     {
 
+        if (PlayerPrefs.HasKey(KEY_LANGUAGE))
+            return PlayerPrefs.GetString(KEY_LANGUAGE);
 
         if (Application.systemLanguage == SystemLanguage.English)
             return "EN";

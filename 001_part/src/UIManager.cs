@@ -532,10 +532,9 @@ public class UIManager : MonoBehaviour
     }
     public void setAndPlay()
     {
-        // An unparsed input leaves the value at 0, which forces level 0; -1 and any index below
-        // the level count are accepted.
+        // An unparsed input forces nothing; -1 and any index below the level count are accepted.
         int value = -2;
-        int.TryParse(input.text.ToString(), out value);
+        if (!int.TryParse(input.text.ToString(), out value)) value = -2;
         if(value >= -1 && value < GameManager.instance.components.levelSpawner.levelNumber)
         {
             LevelSpawner.forceLevel = value;
