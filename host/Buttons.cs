@@ -40,17 +40,27 @@ namespace Host
             On(game.NoThanks, "noThanks");
             On(ads.showRewardedForHeart, "btn_getHeart");
             On(() => GameScenes.Place("pnl_season").SetActive(true), "season");
-            On(() => GameScenes.Place("pnl_season").SetActive(false), "seasonHome", "summer", "space");
+            On(() => GameScenes.Place("pnl_season").SetActive(false), "closeSeason", "summer", "space");
             On(() => game.swithcSeason(), "summer");
             On(() => game.swithcSpace(), "space");
             On(() => purchaser.BuyProduct(Purchaser.subscription),
                 "buySubscriptionOnMenu", "buySubscriptionForProtector", "buySubscriptionForBalloon", "buySubscription");
             On(() => purchaser.BuyProduct(Purchaser.removeads), "removeAds");
             On(() => GameScenes.Place("subscription").SetActive(false), "closeSubscription");
-            On(() => ui.OpenChallengePanel(false), "challengeHome", "homeChallenge");
-            On(() => ui.OpenNewYearPanel(false), "newYearHome");
+            // Ways home: each ends the run and brings back the menu.
+            On(game.ResetGame, "challengeHome", "homeChallenge", "newYearHome", "homeNewYear", "seasonHome");
+            On(() => ui.OpenChallengePanel(false), "challengeHome", "homeChallenge", "seasonHome");
+            On(() => ui.OpenNewYearPanel(false), "newYearHome", "homeNewYear");
+            On(() => GameScenes.Place("pnl_challengeSucc").SetActive(false), "homeChallenge");
+            On(() => GameScenes.Place("challenge_succ").SetActive(false), "homeNewYear");
+            On(() => GameScenes.Place("seasonGameIn").SetActive(false), "seasonHome");
+            On(() => GameScenes.Place("seasonProgress").SetActive(false), "seasonHome");
+            On(() => GameScenes.Place("pnl_SeasonSuccess").SetActive(false), "nextSeason");
+            On(() => game.ResetForSeason(false), "nextSeason");
             On(() => GameScenes.Place("pnl_newYear").SetActive(true), "btn_newYear");
             On(newYear.CheckAttempt, "btn_newYear");
+            On(() => GameScenes.Place("pnl_newYear").SetActive(false), "playNewYear", "okNewYear");
+            On(challenges.onClickForNewYear, "playNewYear");
             On(missions.OpenMissonsPanel, "missions");
             On(() => GameScenes.Place("pnl_balloonSelection").SetActive(false), "closeSkins");
             On(ui.OnSliderClick, "slowToggle");

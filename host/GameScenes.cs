@@ -35,10 +35,14 @@ namespace Host
                 "challengeHome", "challengeBigBaloons" },
             ["pnl_challengeSucc"] = new[] { "nextChallenge", "homeChallenge", "challengeResult" },
             ["pnl_newYear"] = new[] { "playCanvas", "okCanvas", "timetxt" },
+            ["playCanvas"] = new[] { "playNewYear" },
+            ["okCanvas"] = new[] { "okNewYear" },
             ["pnl_newYearGameIn"] = new[] { "newYear_progress", "colorfull_NYstart", "colorfull_NYend", "white_NYstart", "white_NYend", "newYearHome", "challenge_succ" },
-            ["seasonGameIn"] = new[] { "seasonProgress", "seasonLevel_start", "seasonLevel_end", "scoreSeason" },
-            ["pnl_SeasonSuccess"] = new[] { "seasonSuccessBG", "seasonSuccessText", "season_success", "white_endseason_global" },
-            ["pnl_season"] = new[] { "activeSubs", "deactiveSubs", "seasonBest", "seasonAttempt", "spaceBest", "spaceAttempt", "seasonHome",
+            ["challenge_succ"] = new[] { "homeNewYear" },
+            ["seasonGameIn"] = new[] { "seasonHome" },
+            ["seasonProgress"] = new[] { "seasonLevel_start", "seasonLevel_end", "scoreSeason" },
+            ["pnl_SeasonSuccess"] = new[] { "seasonSuccessBG", "seasonSuccessText", "season_success", "white_endseason_global", "nextSeason" },
+            ["pnl_season"] = new[] { "activeSubs", "deactiveSubs", "seasonBest", "seasonAttempt", "spaceBest", "spaceAttempt", "closeSeason",
                 "seasonLock", "spcaeLock", "txt_countDown", "hearCount", "img_countDonwBG", "btn_Play", "btn_WatchRewarded" },
             ["activeSubs"] = new[] { "summer", "space" },
             ["deactiveSubs"] = new[] { "buySubscriptionOnMenu" },
@@ -152,6 +156,8 @@ namespace Host
             missions.hss = missions.gameObject.AddComponent<HorizontalScrollSnap>();
 
             var player = new GameObject("Player", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(PlayerController)) { tag = "Player" };
+            // Nothing in the game moves the balloon: it rises with the view, as the shield does.
+            player.transform.SetParent(camera.transform, false);
             player.GetComponent<PlayerController>().coll = player.GetComponent<CircleCollider2D>();
             var shield = BuildShield(camera.transform);
             ui.canvasScaler = canvas.GetComponent<CanvasScaler>();

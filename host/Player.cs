@@ -1,5 +1,6 @@
 // The device's part: runs the frame loop at 60 frames a second of game time and takes the
-// player's commands, one a line: tap NAME, down X Y, drag X Y, up, wait SECONDS, hit, screen, quit.
+// player's commands, one a line: tap NAME, type NAME TEXT, down X Y, drag X Y, up, wait SECONDS,
+// hit, screen, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -33,6 +34,7 @@ namespace Host
                 switch (words[0])
                 {
                     case "tap": return Tap(string.Join(" ", words.Skip(1)));
+                    case "type": return Type(words[1], string.Join(" ", words.Skip(2)));
                     case "down": Touch(Num(1), Num(2)); TouchController.instance.OnDown(); return "";
                     case "drag": Touch(Num(1), Num(2)); TouchController.instance.OnDrag(); return "";
                     case "up": TouchController.instance.OnUp(); return "";
@@ -44,7 +46,7 @@ namespace Host
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {
-                return "usage: tap NAME | down X Y | drag X Y | up | wait SECONDS | hit | screen | quit";
+                return "usage: tap NAME | type NAME TEXT | down X Y | drag X Y | up | wait SECONDS | hit | screen | quit";
             }
             return "unknown command: " + words[0];
         }
@@ -64,6 +66,16 @@ namespace Host
             return name + " is not interactable";
         }
 
+        /// <summary>The phone's keyboard: sets the text of the active InputField of that name.</summary>
+        static string Type(string name, string text)
+        {
+            var field = Engine.Objects().Where(g => g.name == name && g.activeInHierarchy)
+                .Select(g => g.GetComponent<InputField>()).FirstOrDefault(f => f != null);
+            if (field == null) return "no active input field named " + name;
+            field.text = text;
+            return "";
+        }
+
         /// <summary>An obstacle tagged Enemy touches the balloon, as the physics would report it.</summary>
         static string Hit()
         {
@@ -75,12 +87,18 @@ namespace Host
             return "";
         }
 
-        /// <summary>The mode, whether a run is on, the camera's height, the active panels and the texts on screen.</summary>
+        /// <summary>The mode, whether a run is on, the camera's height, the balloon, the shield, the time scale, the
+        /// themed background, the active panels and the texts on screen.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
             var game = GameManager.instance;
             sb.AppendLine($"mode: {game.mode}  running: {GameManager.isRunning}  height: {Camera.main.transform.position.y:F1}");
+            var balloon = game.player_1.transform.position;
+            var shield = TouchController.instance.transform;
+            var background = ((Component)Engine.Find(typeof(ThemeSpriteRenderer))).GetComponent<SpriteRenderer>().sprite;
+            sb.AppendLine($"balloon: ({balloon.x:F1}, {balloon.y:F1})  shield: ({shield.position.x:F1}, {shield.position.y:F1}) " +
+                $"{TouchController.instance.spriteRenderer.sprite?.name} x{shield.localScale.x:F2}  time scale: {Time.timeScale:F2}  background: {background?.name}");
             sb.AppendLine("panels: " + string.Join(", ", Engine.Objects()
                 .Where(g => g.activeInHierarchy && (g.name.StartsWith("pnl_") || g.name == "seasonGameIn" || g.name == "subscription"))
                 .Select(g => g.name)));

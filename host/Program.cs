@@ -1,6 +1,7 @@
-// The start: `dotnet run --project host [--data DIR] [--fresh]`. Reads the player's commands from
-// standard input, one a line. PlayerPrefs are kept in DIR/playerprefs.json and the game's log in
-// DIR/player.log (DIR defaults to ~/.balloon-game); --fresh starts from empty PlayerPrefs.
+// The start: `dotnet run --project host [--data DIR] [--fresh] [--size W H]`. Reads the player's
+// commands from standard input, one a line. PlayerPrefs are kept in DIR/playerprefs.json and the
+// game's log in DIR/player.log (DIR defaults to ~/.balloon-game); --fresh starts from empty
+// PlayerPrefs; --size sets the phone's screen in pixels (1080 x 1920 unless given).
 using System;
 using System.IO;
 using UnityEngine;
@@ -20,8 +21,10 @@ namespace Host
             using var log = new StreamWriter(Path.Combine(dir, "player.log"), append: false);
             Debug.writer = log;
 
-            Player.Launch(prefs);
-            Console.WriteLine("Started. Commands: tap NAME, down X Y, drag X Y, up, wait SECONDS, hit, screen, quit");
+            int size = Array.IndexOf(args, "--size");
+            if (size >= 0 && size + 2 < args.Length) Player.Launch(prefs, int.Parse(args[size + 1]), int.Parse(args[size + 2]));
+            else Player.Launch(prefs);
+            Console.WriteLine("Started. Commands: tap NAME, type NAME TEXT, down X Y, drag X Y, up, wait SECONDS, hit, screen, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {

@@ -79,7 +79,7 @@ public class JobTests : GameTest
         Do("wait 3");
         Assert.Equal(0, Camera.main.transform.position.y, 2);
 
-        Do("down 540 1500", "wait 50");
+        Do("down 540 1500", "wait 3", "hit", "wait 3", "tap continueBtn", "wait 1", "down 540 1500", "wait 50");
         Assert.True(Shown("pnl_challengeSucc"));
         Assert.Equal(1, PlayerPrefs.GetInt("star0"));
         Assert.Equal(1, SaveLoadManager.getCurrentChallenge());
@@ -92,6 +92,13 @@ public class JobTests : GameTest
         Assert.True(Shown("pnl_challengeGameIn"));
         Assert.Equal("2", Text("white_start"));
         Assert.Equal(0, ChallengeManager.crnt_challenge_step);
+
+        Do("down 540 1500", "wait 50", "tap homeChallenge", "wait 1");
+        Assert.True(Shown("pnl_main"));
+        Assert.False(Shown("pnl_challengeSucc"));
+        Assert.Equal(0, Camera.main.transform.position.y, 2);
+        Do("tap play", "wait 1", "hit", "wait 5");
+        Assert.True(Shown("pnl_gameOver"));
     }
 
     [Fact]
@@ -122,16 +129,25 @@ public class JobTests : GameTest
     [Fact]
     public void NewYear_HiddenAfterItsDateButItsRunStillPlaysFiveSteps()
     {
-        Launch(() => PlayerPrefs.SetInt("attempt", 1));
+        Launch(() =>
+        {
+            PlayerPrefs.SetInt("attempt", 1);
+            PlayerPrefs.SetInt("best", 2000);
+        });
         Assert.False(Shown("btn_newYear"));
 
-        ChallengeManager.instance.onClickForNewYear();
-        Do("wait 1");
+        Get<Button>("btn_newYear").onClick.Invoke();
+        Do("tap playNewYear", "wait 1");
         Assert.Equal(GameManager.Mode.NewYear, GameManager.instance.mode);
         Assert.True(Shown("pnl_newYearGameIn"));
         Do("down 540 1500", "wait 75");
         Assert.Equal(5, GameManager.instance.components.levelSpawner.list_createdLevels.Count);
         Assert.True(Shown("challenge_succ"));
+
+        Do("tap homeNewYear", "wait 1");
+        Assert.True(Shown("pnl_main"));
+        Assert.False(Shown("pnl_newYearGameIn"));
+        Assert.Equal(0, Camera.main.transform.position.y, 2);
     }
 
     [Fact]
@@ -293,11 +309,13 @@ public class JobTests : GameTest
     [Fact]
     public void LevelPick_ATypedNumberForcesThatLevel()
     {
-        Launch(() => PlayerPrefs.SetInt("attempt", 4));
-        Get<InputField>("input").text = "7";
-        Do("tap setLevel", "wait 30");
-        var levels = GameManager.instance.components.levelSpawner.list_createdLevels.Select(l => l.GetComponent<Level>().number).ToList();
-        Assert.Equal(new[] { 0, 7, 7 }, levels);
+        Launch(() => PlayerPrefs.SetInt("attempt", 1));
+        var spawner = GameManager.instance.components.levelSpawner;
+        Do("type input abc", "tap setLevel", "down 540 1500", "wait 30");
+        Assert.DoesNotContain(0, spawner.list_createdLevels.Skip(1).Select(l => l.GetComponent<Level>().number));
+
+        Do("hit", "wait 5", "type input 7", "tap setLevel", "down 540 1500", "wait 30");
+        Assert.Equal(new[] { 0, 7, 7 }, spawner.list_createdLevels.Select(l => l.GetComponent<Level>().number));
     }
 
     [Fact]

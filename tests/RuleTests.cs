@@ -202,6 +202,14 @@ public class RuleTests : GameTest
         Assert.Equal(10, SaveLoadManager.getGlobalSucces());
         Assert.True(Shown("pnl_SeasonSuccess"));
         Assert.True(Shown("seasonSuccessText"));
+
+        Do("tap nextSeason", "wait 1");
+        Assert.False(Shown("pnl_SeasonSuccess"));
+        Assert.True(Shown("seasonGameIn"));
+        Do("tap seasonHome", "wait 1");
+        Assert.True(Shown("pnl_main"));
+        Assert.False(Shown("seasonProgress"));
+        Assert.False(GameManager.isRunning);
     }
 
     [Fact]
