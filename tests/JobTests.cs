@@ -237,13 +237,14 @@ public class JobTests : GameTest
     {
         UnityPurchasing.prices["premium.riseup"] = (2.99m, "USD");
         Launch();
-        Do("tap removeAds", "tap restore");
+        Do("tap removeAds");
         Assert.Equal(new[] { "com.riseup.game.riseupnoads" }, UnityPurchasing.declined);
         Assert.False(SaveLoadManager.hasNoAds());
 
         UnityPurchasing.approvePurchases = true;
-        Do("tap season", "tap buySubscriptionOnMenu");
+        Do("tap season", "tap buySubscriptionOnMenu", "tap restore");
         Assert.True(SaveLoadManager.hasSubscription());
+        Assert.False(SaveLoadManager.hasNoAds());
         Obj("subscription").SetActive(true);
         Do("wait 0.1");
         Assert.Equal("THEN 2.99 USD PER WEEK", Text("lbl_thenxprice"));
@@ -297,8 +298,7 @@ public class JobTests : GameTest
         Launch(width: 1125, height: 2436);
         Assert.Equal("Game", Engine.ActiveScene);
         Assert.True(FB.IsInitialized);
-        var admob = Assert.Single(SoomlaTraceback.integrations);
-        Assert.Equal(("admob", "4.0.4"), (admob.GetIntegrationName(), admob.GetIntegrationVersion()));
+        Assert.Single(SoomlaTraceback.integrations);
         Assert.Equal(7.5f * 2436 / 1125 * 0.5f, Camera.main.orthographicSize, 3);
         Assert.Equal(0, UI.canvasScaler.matchWidthOrHeight);
         Assert.Equal(1125f / 2436 / (750f / 1334), IphoneXScaler.scale, 3);

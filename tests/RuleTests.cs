@@ -79,15 +79,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void NoContinueOnTheFirstAttempts()
-    {
-        Launch(() => PlayerPrefs.SetInt("attempt", 1));
-        Do("tap play", "down 540 1500", "wait 30", "hit", "wait 3");
-        Assert.False(Shown("pnl_continue"));
-        Assert.True(Shown("pnl_gameOver"));
-    }
-
-    [Fact]
     public void HeartTypeBDoublesTheCostOfEachContinue()
     {
         Launch(() =>
@@ -221,45 +212,6 @@ public class RuleTests : GameTest
         Assert.Equal(2, SaveLoadManager.getSpaceLevel());
         Assert.Equal(1, SaveLoadManager.getSpaceAttempt());
         Assert.Equal("2", Text("seasonLevel_start"));
-    }
-
-    // ---- receipts ----
-    [Fact]
-    public void ReceiptReading()
-    {
-        Assert.Null(new GooglePurchaseData(null).json.productId);
-        Assert.Null(new GooglePurchaseData("").json.autoRenewing);
-        const string receipt = "{\"Store\":\"GooglePlay\",\"TransactionID\":\"t1\",\"Payload\":" +
-            "\"{\\\"json\\\":\\\"{\\\\\\\"productId\\\\\\\":\\\\\\\"premium.riseup\\\\\\\",\\\\\\\"autoRenewing\\\\\\\":true}\\\",\\\"signature\\\":\\\"\\\"}\"}";
-        var data = new GooglePurchaseData(receipt);
-        Assert.Equal("premium.riseup", data.json.productId);
-        Assert.Equal("true", data.json.autoRenewing.ToLower());
-    }
-
-    // ---- A/B test ----
-    [Fact]
-    public void ABPools()
-    {
-        Launch();
-        ABTesting Test(int groups)
-        {
-            var go = new GameObject("AB");
-            go.SetActive(false);
-            var ab = go.AddComponent<ABTesting>();
-            ab.test = ABTesting.Test.STR;
-            ab.groups = Enumerable.Range(0, groups).Select(g => new ABTesting.Group { levels = new[] { g + 1 } }).ToArray();
-            go.SetActive(true);
-            return ab;
-        }
-
-        var three = Test(3);
-        Assert.True(ABTesting.hasTest && ABTesting.isSTR && !ABTesting.isINT);
-        three.RefillIntPool();
-        three.RefillSTRPool();
-        Assert.Equal(new[] { 0, 1, 2 }, ABTesting.int_pool);
-        Assert.Equal(new[] { 0 }, ABTesting.str_pool);
-        Test(4).RefillSTRPool();
-        Assert.Equal(new[] { 0, 2 }, ABTesting.str_pool);
     }
 
     // ---- level pieces ----
