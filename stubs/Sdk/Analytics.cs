@@ -27,12 +27,7 @@ namespace Firebase.Analytics
     public static class FirebaseAnalytics
     {
         public static readonly List<(string name, string parameter, object value)> logged = new List<(string, string, object)>();
-        public static void LogEvent(string name) => Record(name, null, null);
-        public static void LogEvent(string name, string parameterName, int parameterValue) => Record(name, parameterName, parameterValue);
-        public static void LogEvent(string name, string parameterName, long parameterValue) => Record(name, parameterName, parameterValue);
-        public static void LogEvent(string name, string parameterName, double parameterValue) => Record(name, parameterName, parameterValue);
-        public static void LogEvent(string name, string parameterName, string parameterValue) => Record(name, parameterName, parameterValue);
-        static void Record(string name, string parameter, object value)
+        public static void LogEvent(string name, string parameter, int value)
         {
             logged.Add((name, parameter, value));
             Debug.Log("Firebase event: " + name + " " + parameter + "=" + value);

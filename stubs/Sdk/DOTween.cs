@@ -18,7 +18,6 @@ namespace DG.Tweening
         internal Action<float> apply;
         internal float duration, elapsed;
         internal TweenCallback onComplete;
-        public bool IsComplete() => elapsed >= duration;
     }
     public class Tweener : Tween { }
 

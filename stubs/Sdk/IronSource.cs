@@ -1,28 +1,14 @@
 // Stand-in for the IronSource ads SDK (IronSource, IronSourceEvents, IronSourceAdUnits,
 // IronSourceError, IronSourcePlacement): a plain local ad source. After init a rewarded video is
 // available and an interstitial loads; showing one raises the SDK's events in the order a real show
-// does. Events arrive on a later frame, as the SDK's dispatcher delivers them. A test may make ads
-// unavailable (adsAvailable).
+// does. Events arrive on a later frame, as the SDK's dispatcher delivers them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class IronSourceError
-{
-    public IronSourceError(int code, string description) { this.code = code; this.description = description; }
-    public int code;
-    public string description;
-}
+public class IronSourceError { }
 
-public class IronSourcePlacement
-{
-    public IronSourcePlacement(string name, string rewardName, int rewardAmount)
-    {
-        placementName = name; this.rewardName = rewardName; this.rewardAmount = rewardAmount;
-    }
-    public string placementName, rewardName;
-    public int rewardAmount;
-}
+public class IronSourcePlacement { }
 
 public static class IronSourceAdUnits
 {
@@ -59,7 +45,6 @@ public static class IronSourceEvents
     }
     internal static void RewardedFailed(IronSourceError e) => onRewardedVideoAdShowFailedEvent?.Invoke(e);
     internal static void Availability(bool available) => onRewardedVideoAvailabilityChangedEvent?.Invoke(available);
-    internal static void InterstitialLoadFailed() => onInterstitialAdLoadFailedEvent?.Invoke(new IronSourceError(509, "No ads to show"));
     internal static void InterstitialShown()
     {
         onInterstitialAdShowSucceededEvent?.Invoke();
@@ -71,8 +56,6 @@ public class IronSource
 {
     public static IronSource Agent { get; private set; } = new IronSource();
 
-    /// <summary>Whether the local ad source has ads to give; a test may turn it off.</summary>
-    public static bool adsAvailable = true;
     /// <summary>What was shown, in order ("rewarded", "interstitial").</summary>
     public static readonly List<string> shown = new List<string>();
 
@@ -85,7 +68,6 @@ public class IronSource
     internal static void Reset()
     {
         Agent = new IronSource();
-        adsAvailable = true;
         shown.Clear();
         IronSourceEvents.Clear();
     }
@@ -105,27 +87,20 @@ public class IronSource
     public void init(string appKey, params string[] adUnits)
     {
         initialized = true;
-        if (Array.IndexOf(adUnits, IronSourceAdUnits.REWARDED_VIDEO) >= 0) Later(() => SetRewarded(adsAvailable));
-    }
-
-    void SetRewarded(bool available)
-    {
-        if (rewardedAvailable == available) return;
-        rewardedAvailable = available;
-        IronSourceEvents.Availability(available);
+        if (Array.IndexOf(adUnits, IronSourceAdUnits.REWARDED_VIDEO) >= 0) Later(() =>
+        {
+            rewardedAvailable = true;
+            IronSourceEvents.Availability(true);
+        });
     }
 
     public void loadInterstitial()
     {
         if (!initialized) return;
-        Later(() =>
-        {
-            interstitialLoaded = adsAvailable;
-            if (!adsAvailable) IronSourceEvents.InterstitialLoadFailed();
-        });
+        Later(() => interstitialLoaded = true);
     }
 
-    public bool isInterstitialReady() => interstitialLoaded && adsAvailable;
+    public bool isInterstitialReady() => interstitialLoaded;
 
     public void showInterstitial()
     {
@@ -135,16 +110,16 @@ public class IronSource
         Later(IronSourceEvents.InterstitialShown);
     }
 
-    public bool isRewardedVideoAvailable() => rewardedAvailable && adsAvailable;
+    public bool isRewardedVideoAvailable() => rewardedAvailable;
 
     public void showRewardedVideo()
     {
         if (!isRewardedVideoAvailable())
         {
-            Later(() => IronSourceEvents.RewardedFailed(new IronSourceError(509, "No ads to show")));
+            Later(() => IronSourceEvents.RewardedFailed(new IronSourceError()));
             return;
         }
         shown.Add("rewarded");
-        Later(() => IronSourceEvents.RewardedShown(new IronSourcePlacement("DefaultRewardedVideo", "Virtual Item", 1)));
+        Later(() => IronSourceEvents.RewardedShown(new IronSourcePlacement()));
     }
 }

@@ -1,6 +1,6 @@
 // Stand-ins for small asset-store and plugin pieces the game uses: Unity UI Extensions'
 // HorizontalScrollSnap (UnityEngine.UI.Extensions), NativeReviewRequest (records review requests),
-// WavySprite (a wave effect: records that it animates), and the TMPro and GoogleMobileAds.Api
+// WavySprite (a wave effect with nothing to draw here), and the TMPro and GoogleMobileAds.Api
 // namespaces, which the game only imports.
 using UnityEngine;
 
@@ -25,8 +25,7 @@ public static class NativeReviewRequest
 
 public class WavySprite : MonoBehaviour
 {
-    public bool isAnimating { get; private set; }
-    public void Animate() => isAnimating = true;
+    public void Animate() { }
 }
 
 namespace TMPro

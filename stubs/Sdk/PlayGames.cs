@@ -74,10 +74,8 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : Local
     {
         public static PlayGamesPlatform Instance { get; private set; }
-        public PlayGamesClientConfiguration configuration { get; private set; }
 
-        public static void InitializeInstance(PlayGamesClientConfiguration config) =>
-            Instance = new PlayGamesPlatform { configuration = config };
+        public static void InitializeInstance(PlayGamesClientConfiguration config) => Instance = new PlayGamesPlatform();
 
         public static PlayGamesPlatform Activate()
         {

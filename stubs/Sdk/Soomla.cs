@@ -20,12 +20,10 @@ namespace Soomla.Traceback
 
     public static class SoomlaTraceback
     {
-        public static string GameKey { get; private set; }
         public static readonly List<NativeTracebackIntegration> integrations = new List<NativeTracebackIntegration>();
 
         public static void Initialize(string gameKey)
         {
-            GameKey = gameKey;
             var types = AppDomain.CurrentDomain.GetAssemblies()
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
                 .Where(t => t.IsSubclassOf(typeof(NativeTracebackIntegration)) && !t.IsAbstract);

@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum CollisionDetectionMode2D { Discrete, Continuous }
+    public enum CollisionDetectionMode2D { Discrete }
 
     public static class Physics2D
     {
@@ -46,15 +46,13 @@ namespace UnityEngine
     public class Texture2D : Texture { }
     public class Material : Object
     {
-        public Texture mainTexture;
-        public void SetTexture(string name, Texture value) => mainTexture = value;
+        public void SetTexture(string name, Texture value) { }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
-        public Material material;
     }
     public class SpriteRenderer : Renderer
     {
@@ -67,16 +65,14 @@ namespace UnityEngine
     {
         public string text = "";
         public float characterSize = 1;
-        public Color color = Color.white;
     }
 
     public class Animator : Behaviour { }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
         float rate = 10;
-        public void Play() => isPlaying = true;
+        public void Play() { }
         public EmissionModule emission => new EmissionModule(this);
 
         public struct EmissionModule

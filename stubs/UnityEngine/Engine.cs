@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop. Not part of Unity's API: the host and the tests
 // drive it (Step, Run) and register what the engine would hold (scenes, Resources assets).
-// It sends the messages the game relies on (Awake, OnEnable/OnDisable, Start, Update, LateUpdate),
+// It sends the messages the game relies on (Awake, OnEnable/OnDisable, Start, Update),
 // runs coroutines, invokes, tickers (tweens), rigidbodies, delayed destroys and scene loads, and
 // keeps every exception a message raised, logged, where tests can read it.
 using System;
@@ -42,7 +42,6 @@ namespace UnityEngine
             Input.mousePosition = Vector3.zero;
             Camera.mainCamera = null;
             Application.platformOverride = null;
-            Application.openedUrls.Clear();
             IronSource.Reset();
             Social.Reset();
             Facebook.Unity.FB.Reset();
@@ -101,7 +100,7 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step();
         }
 
-        /// <summary>One frame: Start, physics, Update, coroutines, invokes, tweens, LateUpdate, end of frame.</summary>
+        /// <summary>One frame: Start, physics, Update, coroutines, invokes, tweens, end of frame.</summary>
         public static void Step()
         {
             FrameCount++;
@@ -118,7 +117,6 @@ namespace UnityEngine
             RunCoroutines(false);
             RunInvokes();
             foreach (var tick in tickers.ToList()) Guard(() => tick(Time.deltaTime));
-            foreach (var b in Behaviours().Where(started.Contains)) if (IsLive(b)) Send(b, "LateUpdate");
             RunCoroutines(true);
 
             foreach (var d in timedDestroys.Where(d => d.due <= Time.time).ToList())
@@ -240,7 +238,6 @@ namespace UnityEngine
                 return null;
             }
             var c = new Coroutine { owner = owner, root = routine, methodName = methodName };
-            c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
             return c;
@@ -257,27 +254,16 @@ namespace UnityEngine
 
         static void Advance(Coroutine c)
         {
-            while (true)
-            {
-                bool moved;
-                var top = c.stack.Peek();
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); Finish(c); return; }
-                if (c.done) return;
-                if (!moved)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count == 0) { Finish(c); return; }
-                    continue;
-                }
-                var y = top.Current;
-                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-                c.wait = y;
-                c.yieldFrame = FrameCount;
-                if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
-                if (y is WaitForSecondsRealtime r) c.resumeAt = Time.realtimeSinceStartup + r.seconds;
-                return;
-            }
+            bool moved;
+            try { moved = c.root.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); Finish(c); return; }
+            if (c.done) return;
+            if (!moved) { Finish(c); return; }
+            var y = c.root.Current;
+            c.wait = y;
+            c.yieldFrame = FrameCount;
+            if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
+            if (y is WaitForSecondsRealtime r) c.resumeAt = Time.realtimeSinceStartup + r.seconds;
         }
 
         static void Finish(Coroutine c)
@@ -299,7 +285,6 @@ namespace UnityEngine
                     WaitForSeconds _ => Time.time >= c.resumeAt,
                     WaitForSecondsRealtime _ => Time.realtimeSinceStartup >= c.resumeAt,
                     WaitUntil u => Check(u.predicate),
-                    Coroutine other => other.done,
                     _ => true,
                 };
                 if (ready)
@@ -395,7 +380,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name) { tag = src.tag };
             go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go;
             map[src.transform] = go.transform;
@@ -465,7 +450,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator root;
         internal string methodName;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int yieldFrame;
         internal float resumeAt;

@@ -18,7 +18,6 @@ namespace UnityEngine
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().Name + ")";
@@ -40,7 +39,6 @@ namespace UnityEngine
         [NonSerialized] internal bool keepOnLoad, isAsset;
         internal bool activeSelfFlag = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -99,7 +97,6 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
@@ -149,7 +146,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
         /// <summary>A RectTransform takes the place of the object's Transform, keeping its place in the hierarchy.</summary>
         internal static RectTransform Replace(Transform t)
         {
@@ -190,13 +186,10 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.root == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
     }
 

@@ -46,11 +46,11 @@ namespace UnityEngine
 
     public static class QualitySettings { public static int vSyncCount = 1; }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage
     {
-        Chinese, English, French, German, Japanese, Korean, Portuguese, Russian, Spanish, Turkish,
+        Chinese, English, French, German, Japanese, Korean, Portuguese, Russian, Spanish,
         ChineseSimplified, ChineseTraditional, Unknown
     }
 
@@ -60,7 +60,6 @@ namespace UnityEngine
         public static RuntimePlatform? platformOverride;
         public static int targetFrameRate = -1;
         public static string identifier { get; set; } = "com.DefaultCompany.Game";
-        public static readonly List<string> openedUrls = new List<string>();
 
         public static RuntimePlatform platform => platformOverride ??
             (OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
@@ -86,7 +85,6 @@ namespace UnityEngine
                     case "ja": return SystemLanguage.Japanese;
                     case "ko": return SystemLanguage.Korean;
                     case "ru": return SystemLanguage.Russian;
-                    case "tr": return SystemLanguage.Turkish;
                     case "zh": return c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK")
                         ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
                     default: return c == CultureInfo.InvariantCulture ? SystemLanguage.English : SystemLanguage.Unknown;
@@ -94,11 +92,7 @@ namespace UnityEngine
             }
         }
 
-        public static void OpenURL(string url)
-        {
-            openedUrls.Add(url);
-            Debug.Log("OpenURL: " + url);
-        }
+        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
     }
 
     /// <summary>Key-value store kept in memory and saved to the file the host names (none: memory only).</summary>
@@ -166,7 +160,6 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static Object Load(string path) => Load<Object>(path);
         public static T Load<T>(string path) where T : Object =>
             Engine.assets.TryGetValue(path, out var a) ? As<T>(a) : null;
         public static T[] LoadAll<T>(string path) where T : Object =>

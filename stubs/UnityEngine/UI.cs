@@ -24,7 +24,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg) { foreach (var l in listeners.ToList()) l(arg); }
     }
 }
@@ -103,7 +102,7 @@ namespace UnityEngine.UI
         public float value { get => current; set => current = Mathf.Clamp01(value); }
     }
 
-    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
+    public class ToggleGroup : UIBehaviour { }
 
     public class Toggle : Selectable
     {
@@ -129,7 +128,7 @@ namespace UnityEngine.UI
         public bool Click()
         {
             if (!IsActive() || !IsInteractable()) return false;
-            if (on && group != null && !group.allowSwitchOff) return true;
+            if (on && group != null) return true;
             try { isOn = !on; }
             catch (Exception e) { Debug.LogException(e); }
             return true;
