@@ -35,12 +35,12 @@ public static class IronSourceEvents
         onInterstitialAdClosedEvent = onInterstitialAdClickedEvent = onInterstitialAdShowSucceededEvent = null;
     }
 
-    internal static void RewardedShown(IronSourcePlacement p)
+    internal static void RewardedShown(IronSourcePlacement p, bool rewarded)
     {
         onRewardedVideoAdOpenedEvent?.Invoke();
         onRewardedVideoAdStartedEvent?.Invoke();
         onRewardedVideoAdEndedEvent?.Invoke();
-        onRewardedVideoAdRewardedEvent?.Invoke(p);
+        if (rewarded) onRewardedVideoAdRewardedEvent?.Invoke(p);
         onRewardedVideoAdClosedEvent?.Invoke();
     }
     internal static void RewardedFailed(IronSourceError e) => onRewardedVideoAdShowFailedEvent?.Invoke(e);
@@ -59,6 +59,9 @@ public class IronSource
     /// <summary>What was shown, in order ("rewarded", "interstitial").</summary>
     public static readonly List<string> shown = new List<string>();
 
+    /// <summary>The viewer closes each rewarded video before its end, so no reward comes (a test sets it).</summary>
+    public static bool closeEarly;
+
     bool initialized, interstitialLoaded, rewardedAvailable;
     readonly Queue<Action> pending = new Queue<Action>();
     readonly Action<float> tick;
@@ -69,6 +72,7 @@ public class IronSource
     {
         Agent = new IronSource();
         shown.Clear();
+        closeEarly = false;
         IronSourceEvents.Clear();
     }
 
@@ -120,6 +124,7 @@ public class IronSource
             return;
         }
         shown.Add("rewarded");
-        Later(() => IronSourceEvents.RewardedShown(new IronSourcePlacement()));
+        bool rewarded = !closeEarly;
+        Later(() => IronSourceEvents.RewardedShown(new IronSourcePlacement(), rewarded));
     }
 }

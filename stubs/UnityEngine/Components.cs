@@ -53,6 +53,9 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
+        [NonSerialized] Material own;
+        /// <summary>This renderer's own material, made on first use.</summary>
+        public Material material => own ??= new Material();
     }
     public class SpriteRenderer : Renderer
     {

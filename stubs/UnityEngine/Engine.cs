@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop. Not part of Unity's API: the host and the tests
 // drive it (Step, Run) and register what the engine would hold (scenes, Resources assets).
-// It sends the messages the game relies on (Awake, OnEnable/OnDisable, Start, Update),
+// It sends the messages the game relies on (Awake, OnEnable/OnDisable, Start, Update, OnDestroy),
 // runs coroutines, invokes, tickers (tweens), rigidbodies, delayed destroys and scene loads, and
 // keeps every exception a message raised, logged, where tests can read it.
 using System;
@@ -337,6 +337,8 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy) Deactivate(go);
                 foreach (var t in go.GetComponentsInChildren<Transform>(true))
+                    foreach (var c in t.gameObject.components.Where(awoken.Contains).ToList()) Send(c, "OnDestroy");
+                foreach (var t in go.GetComponentsInChildren<Transform>(true))
                 {
                     foreach (var c in t.gameObject.components) c.destroyed = true;
                     t.gameObject.destroyed = true;
@@ -349,6 +351,7 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 if (c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy && awoken.Contains(c)) Send(c, "OnDisable");
+                if (awoken.Contains(c)) Send(c, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 coroutines.RemoveAll(r => r.owner == c);

@@ -97,7 +97,9 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public T GetComponent<T>() => owner.GetComponent<T>();
+        public T GetComponent<T>() => destroyed
+            ? throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.")
+            : owner.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
     }
@@ -191,6 +193,11 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
