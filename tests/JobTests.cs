@@ -208,9 +208,11 @@ public class JobTests : GameTest
     public void Languages_TheDeviceLanguagePicksTheTableAndSwitchingRewritesEveryText()
     {
         System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("de-DE");
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("tr-TR");
         Launch();
         Do("wait 0.1");
         Assert.Equal("DE", PlayerPrefs.GetString("language"));
+        Assert.Equal("NEW SKINS", LanguageHandler.all_dics["EN"]["newskins"]);
         Assert.Equal(LanguageHandler.all_dics["DE"]["endless"], Text("lbl_endless"));
 
         Do("tap lang_JP");
@@ -230,6 +232,9 @@ public class JobTests : GameTest
         Relaunch();
         Do("wait 0.1");
         Assert.Equal("theme2", Get<SpriteRenderer>("bg").sprite.name);
+        Object.Destroy(Obj("themeImage"));
+        Do("wait 0.1", "tap theme1");
+        Assert.Equal("theme1", Get<SpriteRenderer>("bg").sprite.name);
     }
 
     [Fact]
@@ -263,9 +268,13 @@ public class JobTests : GameTest
     public void Ads_RewardedAdGivesAHeart()
     {
         Launch(() => PlayerPrefs.SetString("heart_Type", "A"));
+        IronSource.closeEarly = true;
+        Do("tap missions", "wait 0.1", "tap Balloon13", "tap watchAdsForBalloon", "wait 0.1", "tap closeSkins");
+        IronSource.closeEarly = false;
         Do("tap btn_getHeart", "wait 0.1");
         Assert.Equal(3, SaveLoadManager.getHeart());
         Assert.Equal("3", Text("heartCount"));
+        Assert.Equal("3", Text("adsRemainingforBalloon"));
     }
 
     [Fact]

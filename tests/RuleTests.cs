@@ -162,7 +162,7 @@ public class RuleTests : GameTest
         var used = (Stack<int>)typeof(LevelSpawner).GetField("list_createdNumbers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(spawner);
         var excluded = new[] { 30, 32, 33, 35, 39, 44, 46, 50, 51, 52, 53, 55, 54 };
         var seen = new List<int>();
-        for (int i = 0; i < 27; i++)
+        for (int i = 0; i < 40; i++)
         {
             int n = (int)pick.Invoke(spawner, null);
             Assert.InRange(n, 1, 53);
@@ -336,6 +336,10 @@ public class RuleTests : GameTest
         Launch();
         var keys = LanguageHandler.all_dics["EN"].Keys.OrderBy(k => k);
         Assert.Equal(Host.GameScenes.Languages.OrderBy(c => c), LanguageHandler.all_dics.Keys.OrderBy(c => c));
-        foreach (var table in LanguageHandler.all_dics.Values) Assert.Equal(keys, table.Keys.OrderBy(k => k));
+        foreach (var table in LanguageHandler.all_dics.Values)
+        {
+            Assert.Equal(keys, table.Keys.OrderBy(k => k));
+            Assert.DoesNotContain("", table.Values);
+        }
     }
 }

@@ -230,11 +230,13 @@ public class AdManager : MonoBehaviour
         showRewarded();
     }
     /// <summary>
-    /// The balloon and protector flags are left as they are, so this reaches continueGame only
-    /// while both are false.
+    /// Clears the balloon and protector flags that a video closed before its reward left set, so
+    /// the reward reaches continueGame.
     /// </summary>
     public void showRewardedForHeart()
     {
+        isForBallon = false;
+        isForProtector = false;
         showRewarded();
     }
 

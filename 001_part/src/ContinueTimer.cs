@@ -84,7 +84,7 @@ public class ContinueTimer : MonoBehaviour
                 GameManager.instance.Continue();
             }
             else
-                AdManager.showRewarded();
+                AdManager.instance.showRewardedForHeart();
             
         }
     }

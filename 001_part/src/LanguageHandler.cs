@@ -123,6 +123,9 @@ public static string KEY_THENXPRICE = "thenxprice";
         // Dictionary.Add throws on a repeated key. Each key may be added only once per language,
         // and no two key fields may hold the same string.
         all_dics = new Dictionary<string, Dictionary<string, string>>();
+        // The tables are upper-cased the same way whatever the device's culture.
+        var deviceCulture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 
         // A non-null empty table, so from here until a language is applied, getValue answers ERROR
         // rather than NULL.
@@ -185,9 +188,6 @@ public static string KEY_THENXPRICE = "thenxprice";
               EN.Add(KEY_SPACE,"SPACE");
               EN.Add(KEY_REMOVEALLADS,"REMOVE ALL ADS");
               EN.Add(KEY_PREMIUM,"PREMIUM");
-              // ToUpper with no argument follows the device's current culture at the moment
-              // CreateDics runs. The same source text can therefore come out differently on
-              // devices with different cultures.
               EN.Add(KEY_SPECIALMISSIONS,"Special Missions".ToUpper());
               EN.Add(KEY_NEWSKINS,"New Skins".ToUpper());
               EN.Add(KEY_GET,"GET");
@@ -248,7 +248,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          SP.Add(KEY_SPECIALMISSIONS,"Misiones especiales".ToUpper());
          SP.Add(KEY_NEWSKINS,"Nueva piel".ToUpper());
          SP.Add(KEY_GET,"OBTENER".ToUpper());
-         SP.Add(KEY_FREETRIAL,"3 Tage kostenlose Testversion".ToUpper());
+         SP.Add(KEY_FREETRIAL,"3 días de prueba gratis".ToUpper());
          SP.Add(KEY_THENXPRICE,"Entonces X% por semana");
          SP.Add(KEY_PREM_ONLY,"solamente Premium".ToUpper());
          SP.Add(KEY_CHALLENCE,"COMPLETA X NIVELES DE DESAFÍO");
@@ -513,8 +513,8 @@ public static string KEY_THENXPRICE = "thenxprice";
          KR.Add(KEY_REMOVEALLADS,"모든 광고 삭제".ToUpper());
          KR.Add(KEY_PREMIUM,"프리미엄".ToUpper());
          KR.Add(KEY_SPECIALMISSIONS,"특별 임무".ToUpper());
-         KR.Add(KEY_NEWSKINS,"".ToUpper());
-         KR.Add(KEY_GET,"새로운 스킨".ToUpper());
+         KR.Add(KEY_NEWSKINS,"새로운 스킨".ToUpper());
+         KR.Add(KEY_GET,"받기".ToUpper());
          KR.Add(KEY_FREETRIAL,"3 일 무료 평가판".ToUpper());
          KR.Add(KEY_THENXPRICE,"그 다음 주 당 X%");
          KR.Add(KEY_PREM_ONLY,"프리미엄 전용".ToUpper());
@@ -637,6 +637,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         // Must come after all tables are registered, since setNewLanguage looks the saved code up
         // in all_dics. It also saves the code and notifies listeners, so startup rewrites the same
         // stored value.
+        System.Globalization.CultureInfo.CurrentCulture = deviceCulture;
         instance.setNewLanguage(SaveLoadManager.getLanguage());
     }
 

@@ -95,6 +95,10 @@ public class LanguageText : MonoBehaviour
                 txtMesh.text = string.Empty;
             }
 
+            if (txtMesh.text.Contains("X%"))
+            {
+                txtMesh.text = txtMesh.text.Replace("X%", Purchaser.getLocalPrice());
+            }
             if (X_val != 0)
             {
                 txtMesh.text = txtMesh.text.Replace("X", X_val.ToString());

@@ -606,7 +606,7 @@ public class LevelSpawner : MonoBehaviour
 
         if (forceEscape)
         {
-            StopCoroutine(SeasonModeRoutine());
+            yield break;
         }
         bool contMinusUsed = false;
 
@@ -824,8 +824,8 @@ public class LevelSpawner : MonoBehaviour
         {
             i_rand = Random.Range(1, levelNumber);
             // Resets when the pool is exhausted. With levelNumber 54 and 13 excluded, the
-            // threshold is 54 - 14 = 40 entries.
-            if (list_createdNumbers.Count >= levelNumber - (1 + excludeLevels.Length))
+            // threshold is 54 - 14 = 40 levels played besides the excluded seed.
+            if (list_createdNumbers.Count - excludeLevels.Length >= levelNumber - (1 + excludeLevels.Length))
             {
                 list_createdNumbers.Clear();
                 foreach (var item in excludeLevels)
@@ -876,6 +876,10 @@ public class LevelSpawner : MonoBehaviour
             if (list_createdNumbers.Count == 48)
             {
                 list_createdNumbers.Clear();
+                foreach (var item in excludeLevels)
+                {
+                    list_createdNumbers.Push(item);
+                }
             }
 
             if (list_createdNumbers.Contains(intLevel))
@@ -918,7 +922,7 @@ public class LevelSpawner : MonoBehaviour
                     if (Random.Range(0, 100) <= 20)
                     {
                         int i_nth = Random.Range(0, beautifulOnes.Count);
-                        if (!list_createdNumbers.Contains(str_level))
+                        if (!list_createdNumbers.Contains(beautifulOnes[i_nth]))
                         {
                             return beautifulOnes[i_nth];
                         }

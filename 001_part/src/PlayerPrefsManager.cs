@@ -51,7 +51,7 @@ public class PlayerPrefsManager {
     }
 
     public static void increasePlayedBallsCount(int type) {
-        if (PlayerPrefs.HasKey("PlayedBubble0")) {
+        if (!PlayerPrefs.HasKey("PlayedBubble0")) {
             PlayerPrefs.SetInt("PlayedBubble0", 1);
         }
 

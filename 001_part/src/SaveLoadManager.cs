@@ -39,9 +39,8 @@ public class SaveLoadManager : MonoBehaviour
 
     public static void increasePlayedBallsCount(int type)
     {
-        // Writes only when the key already exists, so on a fresh device "PlayedBubble" is never
-        // created here.
-        if (PlayerPrefs.HasKey("PlayedBubble"))
+        // Marks the first ball played on this device.
+        if (!PlayerPrefs.HasKey("PlayedBubble"))
             PlayerPrefs.SetInt("PlayedBubble", 1);
 
         // Type 0 is never counted as a distinct ball.

@@ -11,10 +11,15 @@ public class ThemeImage : Image
 
     protected override void Start()
     {
-        // Subscribes on every Start and never unsubscribes, so destroyed images stay in the
-        // delegate.
+        // Subscribes on every Start; OnDestroy unsubscribes.
         ThemeManager.instance.onThemeChanged += setSprite;
         setSprite();
+    }
+
+    protected override void OnDestroy()
+    {
+        ThemeManager.instance.onThemeChanged -= setSprite;
+        base.OnDestroy();
     }
 
    void setSprite()

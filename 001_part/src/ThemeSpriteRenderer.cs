@@ -15,6 +15,12 @@ public class ThemeSpriteRenderer : Image
         setSprite();
     }
 
+    protected override void OnDestroy()
+    {
+        ThemeManager.instance.onThemeChanged -= setSprite;
+        base.OnDestroy();
+    }
+
     void setSprite()
     {
         GetComponent<SpriteRenderer>().sprite = Theme_sp[SaveLoadManager.getTheme()];

@@ -318,6 +318,7 @@ public class TouchController : MonoBehaviour
         Debug.Log(no);
 
         texture = missionManager.getCurrentProtector(no);
+        mat = spriteRenderer.material;
         mat.SetTexture("_MainTex", texture);
     }
 }

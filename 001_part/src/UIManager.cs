@@ -300,7 +300,7 @@ public class UIManager : MonoBehaviour
         txts.spaceAttempt.text = "#" + SaveLoadManager.getSpaceAttempt().ToString();
     }
     /// <summary>
-    /// Returns only the country code; it stays empty when either field is missing, and network
+    /// Returns only the country code; it stays empty when that field is missing, and network
     /// errors are not caught here.
     /// </summary>
     public static string CityStateCountByIp(string IP)
@@ -319,8 +319,8 @@ public class UIManager : MonoBehaviour
                     JsonData data = JsonMapper.ToObject(json);
                     try
                     {
-                        city = (string)data["region_name"];
                         countryCode = (string)data["country_code"];
+                        city = (string)data["region_name"];
                     }
                     catch (Exception)
                     {
