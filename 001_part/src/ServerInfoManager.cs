@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class ServerInfoManager : MonoBehaviour {
 
     public static List<int> dontSpawnAtFirst;
-    public static List<int> dontSpawnforAndroid;
+    public static List<int> dontSpawnforAndroid = new List<int>();
     public static int waitForAdCount = 2;
 
     static private string[] lines;
@@ -62,6 +62,7 @@ public class ServerInfoManager : MonoBehaviour {
                 catch (System.Exception e)
                 {
                     Debug.Log("********************* SERVER INFO ERROR**********************");
+                    DontPlayFirstWithoutCon();
                 }
             }
             else
@@ -82,8 +83,8 @@ public class ServerInfoManager : MonoBehaviour {
     /// </summary>
     static void setAdIntervalWithCon(string s) {
         float i = 0f;
-        // A failed parse leaves i at 0, and that 0 is stored as the interval.
-        float.TryParse(s, System.Globalization.NumberStyles.Float, null, out i);
+        // A failed parse keeps the interval already set.
+        if (!float.TryParse(s, System.Globalization.NumberStyles.Float, null, out i)) return;
         PlayerPrefs.SetFloat("Adinterval", i);
         AdManager.interstitialColldown = i;
     }
@@ -113,7 +114,8 @@ public class ServerInfoManager : MonoBehaviour {
     {
         if (s != null)
         {
-            int.TryParse(s, out waitForAdCount);
+            int count;
+            if (int.TryParse(s, out count)) waitForAdCount = count;
         }
     }
 
@@ -145,7 +147,7 @@ public class ServerInfoManager : MonoBehaviour {
             foreach (var a in split)
             {
                 int index = -1;
-                int.TryParse(a, out index);
+                if (!int.TryParse(a, out index)) index = -1;
 
                 if (index != -1)
                 {
@@ -190,7 +192,7 @@ public class ServerInfoManager : MonoBehaviour {
                 foreach (var a in split)
                 {
                     int index = -1;
-                    int.TryParse(a, out index);
+                    if (!int.TryParse(a, out index)) index = -1;
 
                     if (index != -1)
                     {
@@ -209,10 +211,10 @@ public class ServerInfoManager : MonoBehaviour {
     }
 
     void setFirstSessionTime(string s) {
-        if(s != string.Empty || s != null)
+        if(s != string.Empty && s != null)
         {
             int newTime = -1;
-            int.TryParse(s, out newTime);
+            if (!int.TryParse(s, out newTime)) newTime = -1;
 
             // AdManager.firstSessionCD changes only when the parse gives a value other than -1.
             if(newTime != -1)

@@ -52,7 +52,7 @@ public class Spawner : MonoBehaviour {
             }
             catch (System.Exception) { }
         }
-        // m_levels keeps the same order as levels, so an index means the same level in both lists.
+        // m_levels starts in the same order as levels; CheckLevelsOut may then remove some of them.
         foreach (GameObject l in levels) {
             m_levels.Add(l);
         }
@@ -252,15 +252,16 @@ public class Spawner : MonoBehaviour {
 
     /// <summary>
     /// Picks a random level that is not yet done, retrying by recursion. On Android it also skips
-    /// levels whose Levels.no is listed by the server. Once every level is done, the list is
-    /// cleared and any level may come up, including the one just played.
+    /// levels whose Levels.no is listed by the server, marking them done. Once every level is done,
+    /// the list is cleared and any level may come up, including the one just played.
     /// </summary>
     public int getNextIndex() {
         // The upper bound is exclusive, giving 0 … m_levels.Count-1.
         int index = Random.Range(0, m_levels.Count);
         if (doneLevels.Count < m_levels.Count) {
             if (!doneLevels.Contains(index)) {
-                if (Application.platform == RuntimePlatform.Android && ServerInfoManager.dontSpawnforAndroid.Count>0 && ServerInfoManager.dontSpawnforAndroid.Contains(levels[index].GetComponent<Levels>().no)) {
+                if (Application.platform == RuntimePlatform.Android && ServerInfoManager.dontSpawnforAndroid.Count>0 && ServerInfoManager.dontSpawnforAndroid.Contains(m_levels[index].GetComponent<Levels>().no)) {
+                    addIndex(index);
                     return getNextIndex();
                 }
                 return index;
