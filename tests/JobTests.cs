@@ -178,9 +178,13 @@ public class JobTests : GameTest
         Launch(() =>
         {
             PlayerPrefs.SetInt("attempt", 4);
-            PlayerPrefs.SetInt("crntChallange", 5);
+            PlayerPrefs.SetInt("crntChallange", 4);
         });
-        Do("tap missions", "tap tgl_protector", "wait 0.1", "tap Protector02");
+        Do("tap missions", "tap tgl_protector", "wait 0.1", "tap closeSkins");
+        Assert.False(Get<ProtectorSelectionPanel>("Protector01").isDone);
+        Do("tap challenge", "wait 1", "down 540 1500", "wait 50", "tap homeChallenge", "wait 1", "tap missions", "wait 0.1");
+        Assert.True(Get<ProtectorSelectionPanel>("Protector01").isDone);
+        Do("tap Protector02");
         Assert.False(UI.btns.selectProtector.interactable);
         Assert.True(Shown("buySubscriptionForProtector"));
 
