@@ -5,7 +5,7 @@ using Soomla.Traceback;
 public class AdManager : MonoBehaviour
 {
     public static AdManager instance;
-    public static float interstitialColldown = 30F;
+    public static float interstitialCooldown = 30F;
     /// <summary>
     /// Starts far in the past so the first cooldown check passes: at 10 s uptime, 10 - (-99999) =
     /// 100009, which exceeds any cooldown.
@@ -15,12 +15,12 @@ public class AdManager : MonoBehaviour
 
     static bool rewarded_completed = false;
 
-    bool isForBallon = false;
+    bool isForBalloon = false;
 
     bool isForProtector = false;
 
     int reduceBalloonNo;
-    int reducePortectorNo;
+    int reduceProtectorNo;
 
     private static int gameOverCount;
 
@@ -52,15 +52,15 @@ public class AdManager : MonoBehaviour
        // platform waits 55.
        if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            interstitialColldown = 35F;
+            interstitialCooldown = 35F;
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
-            interstitialColldown = 55F;
+            interstitialCooldown = 55F;
         }
         else
         {
-            interstitialColldown = 55F;
+            interstitialCooldown = 55F;
         }
 
         // On platforms other than iOS and Android, the key stays empty.
@@ -160,7 +160,7 @@ public class AdManager : MonoBehaviour
 
     void RewardedVideoAvailabilityChangedEvent(bool available)
     {
-        GameManager.instance.components.uiManager.AdAvaliabilityChanged(available);
+        GameManager.instance.components.uiManager.AdAvailabilityChanged(available);
         Debug.Log("*************REWARDED VIDEO READY********** :" + available);
     }
 
@@ -182,15 +182,15 @@ public class AdManager : MonoBehaviour
     {
         // The reward goes to whatever the flags name when it arrives. If neither flag is set, it
         // continues the game or grants a heart.
-        if (isForBallon)
+        if (isForBalloon)
             SaveLoadManager.decreaseRemainingAdsForBalloon(reduceBalloonNo);
         else if (isForProtector)
-            SaveLoadManager.decreaseRemainingAdsForProtector(reducePortectorNo);
+            SaveLoadManager.decreaseRemainingAdsForProtector(reduceProtectorNo);
         else
             continueGame();
         // Both flags are cleared after each reward, so the next reward defaults to continueGame
         // unless a flag is set again.
-        isForBallon = false;
+        isForBalloon = false;
         isForProtector = false;
 
         AdManager.lastInterstitialTime = Time.realtimeSinceStartup;
@@ -202,12 +202,12 @@ public class AdManager : MonoBehaviour
         showRewarded();
     }
 
-    public void reduceBallonRemaining(int i)
+    public void reduceBalloonRemaining(int i)
     {
         // With no video available, this returns before setting any flags or disabling touch.
         if (!isRewardedReady())
             return;
-        isForBallon = true;
+        isForBalloon = true;
         isForProtector = false;
         reduceBalloonNo = i;
         showRewarded();
@@ -223,10 +223,10 @@ public class AdManager : MonoBehaviour
         GameManager.instance.components.touchController.SetActive(false, true);
 
         isForProtector = true;
-        isForBallon = false;
+        isForBalloon = false;
 
-        reducePortectorNo = i;
-        Debug.Log(reducePortectorNo);
+        reduceProtectorNo = i;
+        Debug.Log(reduceProtectorNo);
         showRewarded();
     }
     /// <summary>
@@ -235,7 +235,7 @@ public class AdManager : MonoBehaviour
     /// </summary>
     public void showRewardedForHeart()
     {
-        isForBallon = false;
+        isForBalloon = false;
         isForProtector = false;
         showRewarded();
     }
@@ -293,7 +293,7 @@ public class AdManager : MonoBehaviour
         // and protector reductions still require one.
         if (SaveLoadManager.hasSubscription() || SaveLoadManager.hasNoAds())
         {
-            if (instance.isForBallon == false && instance.isForProtector == false)
+            if (instance.isForBalloon == false && instance.isForProtector == false)
             {
                 instance.continueGame();
                 return;
@@ -381,7 +381,7 @@ public class AdManager : MonoBehaviour
 
         // For example, with the last ad at 100 s, now at 130 s and a 55 s cooldown, 30 < 55, so
         // this call is skipped.
-        if (Time.realtimeSinceStartup - AdManager.lastInterstitialTime < interstitialColldown)
+        if (Time.realtimeSinceStartup - AdManager.lastInterstitialTime < interstitialCooldown)
         {
             return;
         }

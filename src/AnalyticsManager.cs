@@ -72,7 +72,7 @@ public class AnalyticsManager : MonoBehaviour
         // and value 1.
         FirebaseAnalytics.LogEvent("Level_Suc_" + lvlNo.ToString().Trim(), isSuccess ? EVENT_LEVEL_WIN : EVENT_LEVEL_FAIL, 1);
     }
-    public void SendChalengeEvent( int no, bool isSuccess)
+    public void SendChallengeEvent( int no, bool isSuccess)
     {
         // Success is logged as 1 and failure as 0, under parameter n_ followed by the number.
         FirebaseAnalytics.LogEvent("challenge", ("n_" + no.ToString()).Trim(),(isSuccess?1:0));

@@ -122,7 +122,7 @@ public class BalloonSelectionPanel : MonoBehaviour
             // number.
             GameManager.instance.components.uiManager.btns.watchAdsForBalloon.onClick.AddListener(() =>
             {
-                AdManager.instance.reduceBallonRemaining(no);
+                AdManager.instance.reduceBalloonRemaining(no);
                 
             });
 

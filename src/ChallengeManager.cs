@@ -134,7 +134,7 @@ public class ChallengeManager : MonoBehaviour
         {
             SaveLoadManager.setChallengeStar(crnt_challenge_no, challenge_life);
         }
-        AnalyticsManager.instance.SendChalengeEvent(crnt_challenge_no, isSucc);
+        AnalyticsManager.instance.SendChallengeEvent(crnt_challenge_no, isSucc);
 
         crnt_challenge_step = 0;
     }
@@ -148,12 +148,12 @@ public class ChallengeManager : MonoBehaviour
             (SaveLoadManager.getCurrentChallenge() + 1).ToString();
     }
 
-    public static void looseLife()
+    public static void loseLife()
     {
         challenge_life--;
     }
 
-    public static void looseLifeNewYear()
+    public static void loseLifeNewYear()
     {
         newyear_life--;
     }

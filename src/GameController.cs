@@ -7,7 +7,7 @@ using DG.Tweening;
 public class GameController : MonoBehaviour 
 {
     public static float fadeTime = 0.2f;
-    public static bool contiuned;
+    public static bool continued;
     public static bool running = false;
     public static bool fastStart = false;
 	public static bool rewarded = true;
@@ -105,7 +105,7 @@ public class GameController : MonoBehaviour
         pnl_point.SetActive(!isChallenge);
         pnl_lvlCount.SetActive(!isChallenge);
 
-		if (contiuned)
+		if (continued)
 		{
 			// Continue the game without in-game menu
 			startBackground.SetActive(false);

@@ -214,7 +214,7 @@ public class GameUIController : MonoBehaviour
         // The reloaded scene starts immediately and keeps the score, because startScore skips its
         // reset.
         GameController.fastStart = true;
-        GameController.contiuned = true;
+        GameController.continued = true;
         GameController.rewarded = false;
         Debug.Log("************** Contiuned *************");
         EvnelorUtils.openScene("Game");

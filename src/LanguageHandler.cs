@@ -47,7 +47,7 @@ public class LanguageHandler : MonoBehaviour
     public static string KEY_SCORE_X_POINTS= "scoreXPoints";
     public static string KEY_PLAY_WITH_ALL= "playWithAll";
     public static string KEY_GAME_OVER= "gameOver";
-    public static string KEY_PLAY_WITH_X_BALLON= "playWithXBaloons";
+    public static string KEY_PLAY_WITH_X_BALLOON= "playWithXBaloons";
     public static string KEY_CONTINUED= "continued";
     public static string KEY_MISSION_COMPLETED= "missionCompleted";
 
@@ -72,7 +72,7 @@ public class LanguageHandler : MonoBehaviour
     public static string KEY_WATCH_ADS = "WatchAds";
 
 
-    public static string KEY_CHALLENCE  = "challengeX";
+    public static string KEY_CHALLENGE  = "challengeX";
 
 
 
@@ -160,7 +160,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         EN.Add(KEY_SCORE_X_POINTS,"Score X Points");
         EN.Add(KEY_PLAY_WITH_ALL,"Play with all bubbles!");
         EN.Add(KEY_GAME_OVER,"GAME OVER");
-        EN.Add(KEY_PLAY_WITH_X_BALLON,"Play with X balloons");
+        EN.Add(KEY_PLAY_WITH_X_BALLOON,"Play with X balloons");
 
         EN.Add(KEY_ENDLESS,"E N D L E S S");
         EN.Add(KEY_AUGUST,"AUGUST");
@@ -175,7 +175,7 @@ public static string KEY_THENXPRICE = "thenxprice";
 
         EN.Add(KEY_PROTECT,"P R O T E C T  T H E  B A L L O O N");
 
-        EN.Add(KEY_CHALLENCE,"COMPLETE X CHALLENCE LEVEL");
+        EN.Add(KEY_CHALLENGE,"COMPLETE X CHALLENCE LEVEL");
 
 
 
@@ -200,58 +200,56 @@ public static string KEY_THENXPRICE = "thenxprice";
 
 
 
-        // Stored under the code "ES" below. The saved language value is that code, not this
-        // variable's name.
-        Dictionary<string,string> SP = new Dictionary<string, string>();
-        SP.Add(KEY_RATE_US,"nos califica".ToUpper());
-        SP.Add(KEY_RATE_NOW,"Califica ahora".ToUpper());
-        SP.Add(KEY_LEVEL,"nivel".ToUpper());
-        SP.Add(KEY_SCORE,"Puntuación".ToUpper());
-        SP.Add(KEY_FAILED,"ha fallado".ToUpper());
-        SP.Add(KEY_COMPLETED,"T e r m i n a d o".ToUpper());
-         SP.Add(KEY_MISSION_COMPLETED,"Terminado");
-        SP.Add(KEY_CONTINUE,"C o n t i n u a r  ?".ToUpper());
-         SP.Add(KEY_CONTINUED,"Continuar".ToUpper());
-        SP.Add(KEY_NO_THANKS,"n o,  g r a c i a s".ToUpper());
-         SP.Add(KEY_ATTEMPT,"Tentativa".ToUpper());
-        SP.Add(KEY_BEST,"mejor".ToUpper());
-         SP.Add(KEY_CHALLENGES,"d e s a f í o s".ToUpper());
-        SP.Add(KEY_SELECT,"seleccionar".ToUpper());
-        SP.Add(KEY_SELECTED,"seleccionado".ToUpper());
-        SP.Add(KEY_PLAY_X_TIMES,"Juega X Veces");
-        SP.Add(KEY_SCORE_X_POINTS,"Puntaje X Puntos");
-        SP.Add(KEY_PLAY_WITH_ALL,"Juega con todos los globos!");
-        SP.Add(KEY_GAME_OVER,"juego terminado".ToUpper());
-        SP.Add(KEY_PLAY_WITH_X_BALLON,"Jugar con X globos");
+        Dictionary<string,string> ES = new Dictionary<string, string>();
+        ES.Add(KEY_RATE_US,"nos califica".ToUpper());
+        ES.Add(KEY_RATE_NOW,"Califica ahora".ToUpper());
+        ES.Add(KEY_LEVEL,"nivel".ToUpper());
+        ES.Add(KEY_SCORE,"Puntuación".ToUpper());
+        ES.Add(KEY_FAILED,"ha fallado".ToUpper());
+        ES.Add(KEY_COMPLETED,"T e r m i n a d o".ToUpper());
+         ES.Add(KEY_MISSION_COMPLETED,"Terminado");
+        ES.Add(KEY_CONTINUE,"C o n t i n u a r  ?".ToUpper());
+         ES.Add(KEY_CONTINUED,"Continuar".ToUpper());
+        ES.Add(KEY_NO_THANKS,"n o,  g r a c i a s".ToUpper());
+         ES.Add(KEY_ATTEMPT,"Tentativa".ToUpper());
+        ES.Add(KEY_BEST,"mejor".ToUpper());
+         ES.Add(KEY_CHALLENGES,"d e s a f í o s".ToUpper());
+        ES.Add(KEY_SELECT,"seleccionar".ToUpper());
+        ES.Add(KEY_SELECTED,"seleccionado".ToUpper());
+        ES.Add(KEY_PLAY_X_TIMES,"Juega X Veces");
+        ES.Add(KEY_SCORE_X_POINTS,"Puntaje X Puntos");
+        ES.Add(KEY_PLAY_WITH_ALL,"Juega con todos los globos!");
+        ES.Add(KEY_GAME_OVER,"juego terminado".ToUpper());
+        ES.Add(KEY_PLAY_WITH_X_BALLOON,"Jugar con X globos");
 
-        SP.Add(KEY_ENDLESS,"I N T E R M I N A B L E");
-        SP.Add(KEY_AUGUST,"AGOSTO");
-        SP.Add(KEY_START,"START");
-        SP.Add(KEY_QUEST,"BÚSQUEDA DE AGOSTO");
-        SP.Add(KEY_MISSION_IMPOSSIBLE,"M I S I Ó N\nI M P O S I B L E");
-        SP.Add(KEY_ATTEMPTS,"INTENTOS");
-        SP.Add(KEY_SUCCESSES,"ÉXITOS");
-        SP.Add(KEY_GLOBALSTATS,"ESTADÍSTICAS GLOBALES");
+        ES.Add(KEY_ENDLESS,"I N T E R M I N A B L E");
+        ES.Add(KEY_AUGUST,"AGOSTO");
+        ES.Add(KEY_START,"START");
+        ES.Add(KEY_QUEST,"BÚSQUEDA DE AGOSTO");
+        ES.Add(KEY_MISSION_IMPOSSIBLE,"M I S I Ó N\nI M P O S I B L E");
+        ES.Add(KEY_ATTEMPTS,"INTENTOS");
+        ES.Add(KEY_SUCCESSES,"ÉXITOS");
+        ES.Add(KEY_GLOBALSTATS,"ESTADÍSTICAS GLOBALES");
 
-        SP.Add(KEY_PROTECT,"P R O T E G E R  L A  B U R B U J A");
+        ES.Add(KEY_PROTECT,"P R O T E G E R  L A  B U R B U J A");
 
 
 
 
-        SP.Add(KEY_WATCH_ADS,"Ver Anuncios".ToUpper());
-         SP.Add(KEY_BUY_SUBSCRIPTION,"Comprar Suscripción".ToUpper());
-         SP.Add(KEY_BALLOON,"Globo".ToUpper());
-         SP.Add(KEY_PROTECTOR,"Protector".ToUpper());
-         SP.Add(KEY_SPACE,"Espacio".ToUpper());
-         SP.Add(KEY_REMOVEALLADS,"Eliminar todos los anuncios".ToUpper());
-         SP.Add(KEY_PREMIUM,"PREMIUM".ToUpper());
-         SP.Add(KEY_SPECIALMISSIONS,"Misiones especiales".ToUpper());
-         SP.Add(KEY_NEWSKINS,"Nueva piel".ToUpper());
-         SP.Add(KEY_GET,"OBTENER".ToUpper());
-         SP.Add(KEY_FREETRIAL,"3 días de prueba gratis".ToUpper());
-         SP.Add(KEY_THENXPRICE,"Entonces X% por semana");
-         SP.Add(KEY_PREM_ONLY,"solamente Premium".ToUpper());
-         SP.Add(KEY_CHALLENCE,"COMPLETA X NIVELES DE DESAFÍO");
+        ES.Add(KEY_WATCH_ADS,"Ver Anuncios".ToUpper());
+         ES.Add(KEY_BUY_SUBSCRIPTION,"Comprar Suscripción".ToUpper());
+         ES.Add(KEY_BALLOON,"Globo".ToUpper());
+         ES.Add(KEY_PROTECTOR,"Protector".ToUpper());
+         ES.Add(KEY_SPACE,"Espacio".ToUpper());
+         ES.Add(KEY_REMOVEALLADS,"Eliminar todos los anuncios".ToUpper());
+         ES.Add(KEY_PREMIUM,"PREMIUM".ToUpper());
+         ES.Add(KEY_SPECIALMISSIONS,"Misiones especiales".ToUpper());
+         ES.Add(KEY_NEWSKINS,"Nueva piel".ToUpper());
+         ES.Add(KEY_GET,"OBTENER".ToUpper());
+         ES.Add(KEY_FREETRIAL,"3 días de prueba gratis".ToUpper());
+         ES.Add(KEY_THENXPRICE,"Entonces X% por semana");
+         ES.Add(KEY_PREM_ONLY,"solamente Premium".ToUpper());
+         ES.Add(KEY_CHALLENGE,"COMPLETA X NIVELES DE DESAFÍO");
  
 
 
@@ -280,7 +278,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         DE.Add(KEY_SCORE_X_POINTS,"Erreiche X Punkte");
         DE.Add(KEY_PLAY_WITH_ALL,"Spiele mit allen Ballons!");
         DE.Add(KEY_GAME_OVER,"Das Spiel ist aus".ToUpper());
-        DE.Add(KEY_PLAY_WITH_X_BALLON,"Spiel mit X Ballons");
+        DE.Add(KEY_PLAY_WITH_X_BALLOON,"Spiel mit X Ballons");
 
         DE.Add(KEY_ENDLESS,"E N D L O S");
         DE.Add(KEY_AUGUST,"AUGUST");
@@ -307,7 +305,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          DE.Add(KEY_FREETRIAL,"3 Tage kostenlose Testversion".ToUpper());
          DE.Add(KEY_THENXPRICE,"Dann X% pro Woche");
          DE.Add(KEY_PREM_ONLY,"Nur Premium".ToUpper());
-         DE.Add(KEY_CHALLENCE,"SCHLIESSE X HERAUSFORDERUNGEN AB");
+         DE.Add(KEY_CHALLENGE,"SCHLIESSE X HERAUSFORDERUNGEN AB");
  
 
 
@@ -335,7 +333,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         FR.Add(KEY_SCORE_X_POINTS,"Marquer X points");
         FR.Add(KEY_PLAY_WITH_ALL,"Jouer avec tous les ballons!");
         FR.Add(KEY_GAME_OVER,"jeu terminé".ToUpper());
-        FR.Add(KEY_PLAY_WITH_X_BALLON,"Jouer avec X ballons");
+        FR.Add(KEY_PLAY_WITH_X_BALLOON,"Jouer avec X ballons");
 
         FR.Add(KEY_ENDLESS,"I N T E R M I N A B L E");
         FR.Add(KEY_AUGUST,"août".ToUpper());
@@ -362,7 +360,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         FR.Add(KEY_FREETRIAL,"3 jours d'essai gratuit".ToUpper());
         FR.Add(KEY_THENXPRICE,"Puis X% par semaine".ToUpper());
         FR.Add(KEY_PREM_ONLY,"Premium Seulement".ToUpper());
-        FR.Add(KEY_CHALLENCE,"TERMINE X NIVEAUX DE DÉFI");
+        FR.Add(KEY_CHALLENGE,"TERMINE X NIVEAUX DE DÉFI");
 
 
 
@@ -388,7 +386,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         PT.Add(KEY_SCORE_X_POINTS,"Pontuação X pontos");
         PT.Add(KEY_PLAY_WITH_ALL,"Brincar com todos os balões");
         PT.Add(KEY_GAME_OVER,"fim de jogo".ToUpper());
-        PT.Add(KEY_PLAY_WITH_X_BALLON,"Brincar com X balões");
+        PT.Add(KEY_PLAY_WITH_X_BALLOON,"Brincar com X balões");
 
         PT.Add(KEY_ENDLESS,"I N F I N I T I O");
         PT.Add(KEY_AUGUST,"AGOSTO");
@@ -415,7 +413,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          PT.Add(KEY_FREETRIAL,"3 DIAS DE TESTE GRATUITO".ToUpper());
          PT.Add(KEY_THENXPRICE,"Então X% por semana".ToUpper());
          PT.Add(KEY_PREM_ONLY,"Apenas Premium".ToUpper());
-         PT.Add(KEY_CHALLENCE,"CONCLUA X NÍVEIS DE DESAFIO");
+         PT.Add(KEY_CHALLENGE,"CONCLUA X NÍVEIS DE DESAFIO");
 
 
 
@@ -441,7 +439,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         JP.Add(KEY_SCORE_X_POINTS,"スコアXポイント");
         JP.Add(KEY_PLAY_WITH_ALL,"すべての泡で遊ぶ");
         JP.Add(KEY_GAME_OVER,"ゲームオーバー");
-        JP.Add(KEY_PLAY_WITH_X_BALLON,"Xつの風船で遊ぶ");
+        JP.Add(KEY_PLAY_WITH_X_BALLOON,"Xつの風船で遊ぶ");
 
         JP.Add(KEY_ENDLESS,"無限");
         JP.Add(KEY_AUGUST,"8月");
@@ -467,7 +465,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          JP.Add(KEY_FREETRIAL,"3日間無料トライアル".ToUpper());
          JP.Add(KEY_THENXPRICE,"毎週X%回");
          JP.Add(KEY_PREM_ONLY,"プレミアムのみ".ToUpper());
-         JP.Add(KEY_CHALLENCE,"チャレンジレベルをX個クリア");
+         JP.Add(KEY_CHALLENGE,"チャレンジレベルをX個クリア");
 
 
 
@@ -493,7 +491,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         KR.Add(KEY_SCORE_X_POINTS,"점수 X 점");
         KR.Add(KEY_PLAY_WITH_ALL,"모든 풍선으로 재생");
         KR.Add(KEY_GAME_OVER,"게임 끝");
-        KR.Add(KEY_PLAY_WITH_X_BALLON,"X 개의 풍선으로 연주");
+        KR.Add(KEY_PLAY_WITH_X_BALLOON,"X 개의 풍선으로 연주");
 
         KR.Add(KEY_ENDLESS,"끝없는");
         KR.Add(KEY_AUGUST,"팔월");
@@ -518,7 +516,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          KR.Add(KEY_FREETRIAL,"3 일 무료 평가판".ToUpper());
          KR.Add(KEY_THENXPRICE,"그 다음 주 당 X%");
          KR.Add(KEY_PREM_ONLY,"프리미엄 전용".ToUpper());
-         KR.Add(KEY_CHALLENCE,"챌린지 레벨 X개 완료");
+         KR.Add(KEY_CHALLENGE,"챌린지 레벨 X개 완료");
 
 
         Dictionary<string,string> CN = new Dictionary<string, string>();
@@ -541,7 +539,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         CN.Add(KEY_SCORE_X_POINTS,"得分了 X 比分");
         CN.Add(KEY_PLAY_WITH_ALL,"玩所有的氣球");
         CN.Add(KEY_GAME_OVER,"游戏结束");
-        CN.Add(KEY_PLAY_WITH_X_BALLON,"玩X个气球");
+        CN.Add(KEY_PLAY_WITH_X_BALLOON,"玩X个气球");
 
         CN.Add(KEY_ENDLESS,"无穷");
         CN.Add(KEY_AUGUST,"八月");
@@ -565,7 +563,7 @@ public static string KEY_THENXPRICE = "thenxprice";
          CN.Add(KEY_FREETRIAL,"3天免费试用".ToUpper());
          CN.Add(KEY_THENXPRICE,"然后每周 X%");
          CN.Add(KEY_PREM_ONLY,"仅限高级版".ToUpper());
-         CN.Add(KEY_CHALLENCE,"完成 X 个挑战关卡");
+         CN.Add(KEY_CHALLENGE,"完成 X 个挑战关卡");
 
 
 
@@ -590,7 +588,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         RU.Add(KEY_SCORE_X_POINTS,"партитура X точки".ToUpper());
         RU.Add(KEY_PLAY_WITH_ALL,"Слушать все воздушные шары");
         RU.Add(KEY_GAME_OVER,"игра закончена");
-        RU.Add(KEY_PLAY_WITH_X_BALLON,"играть с X воздушными шарами");
+        RU.Add(KEY_PLAY_WITH_X_BALLOON,"играть с X воздушными шарами");
 
         RU.Add(KEY_ENDLESS,"БЕСКОНЕЧНЫЙ");
         RU.Add(KEY_AUGUST,"АВГУСТ");
@@ -616,7 +614,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         RU.Add(KEY_FREETRIAL,"3 ДНЯ БЕСПЛАТНО".ToUpper());
         RU.Add(KEY_THENXPRICE,"затем X% в неделю");
         RU.Add(KEY_PREM_ONLY,"Только Premium".ToUpper());
-        RU.Add(KEY_CHALLENCE,"ПРОЙДИТЕ X УРОВНЕЙ ИСПЫТАНИЙ");
+        RU.Add(KEY_CHALLENGE,"ПРОЙДИТЕ X УРОВНЕЙ ИСПЫТАНИЙ");
 
 
 
@@ -624,7 +622,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         // The order of these calls sets no priority; only the code strings matter. Adding a
         // language needs both its table and a new entry here, with a code not already used.
         all_dics.Add("EN",EN);
-        all_dics.Add("ES",SP);
+        all_dics.Add("ES",ES);
         all_dics.Add("DE",DE);
         all_dics.Add("FR",FR);
         all_dics.Add("PT",PT);

@@ -25,12 +25,12 @@ public class Level9 : MonoBehaviour {
 
     private IEnumerator spawn()
     {
-        GameObject temp = Instantiate(squarePrefab);
-        temp.transform.localScale = Vector3.one * 0.3f;
-        temp.transform.position = transform.position + Vector3.right * Random.Range(-5f, 5f) + Vector3.down * 5f;
-        temp.name = transform.name;
+        GameObject square = Instantiate(squarePrefab);
+        square.transform.localScale = Vector3.one * 0.3f;
+        square.transform.position = transform.position + Vector3.right * Random.Range(-5f, 5f) + Vector3.down * 5f;
+        square.name = transform.name;
 
-        Rigidbody2D rigidbody = temp.transform.GetComponent<Rigidbody2D>();
+        Rigidbody2D rigidbody = square.transform.GetComponent<Rigidbody2D>();
         // The velocity matches the background scroll of 1.34 times 1.5.
         rigidbody.velocity = Vector2.down * 1.34f * 1.5f;
 

@@ -50,15 +50,15 @@ public class LevelSpawner : MonoBehaviour
     private const float short_minus = 13.5189f;
 
     public static int forceLevel = -1;
-    public static bool isBeautifullLevelsOn = false;
-    static int last_crated_number = -1;
+    public static bool isBeautifulLevelsOn = false;
+    static int last_created_number = -1;
     public static bool forceEscape = false;
     
     [HideInInspector]
     public int newYearLevelNumber = 8;
 
     /// <summary>
-    /// Only consulted by the string test pool, and only when isBeautifullLevelsOn is set.
+    /// Only consulted by the string test pool, and only when isBeautifulLevelsOn is set.
     /// </summary>
     private int[] beautifulLevels = { 12, 19, 20, 14, 9, 6, 21, 36, 29 };
     /// <summary>
@@ -130,7 +130,7 @@ public class LevelSpawner : MonoBehaviour
         var go = createFirstLevel();
         var crnt_level = go.GetComponent<Level>();
         // The first level reports as number 0 to analytics.
-        last_crated_number = 0;
+        last_created_number = 0;
         setPositionOfLevel(bg, crnt_level, true);
         float waitUntil = getWaitUntilHeight(crnt_level);
         // Also releases when the run ends, so the coroutine does not stay blocked after game over.
@@ -152,7 +152,7 @@ public class LevelSpawner : MonoBehaviour
             Debug.Log("Bu yorumu kendimden çok sevdiğim iş arkadaşım ibine Ozan'a armağan ediyorum");
             go = createOneLevel(list_createdNumbers.Pop());
             crnt_level = go.GetComponent<Level>();
-            last_crated_number = crnt_level.number;
+            last_created_number = crnt_level.number;
             try
             {
                 list_createdNumbers.Push(crnt_level.number);
@@ -175,7 +175,7 @@ public class LevelSpawner : MonoBehaviour
 
             yield return new WaitUntil(
                 () => Camera.main.transform.position.y >= waitUntil || !GameManager.isRunning);
-            AnalyticsManager.instance.SendLevelCompletedEvent(last_crated_number, GameManager.isRunning);
+            AnalyticsManager.instance.SendLevelCompletedEvent(last_created_number, GameManager.isRunning);
         }
 
         while (GameManager.isRunning)
@@ -192,7 +192,7 @@ public class LevelSpawner : MonoBehaviour
             // With no argument this picks a random unused level through getRandomLevel.
             go = createOneLevel();
             crnt_level = go.GetComponent<Level>();
-            last_crated_number = crnt_level.number;
+            last_created_number = crnt_level.number;
             try
             {
                 list_createdNumbers.Push(crnt_level.number);
@@ -310,7 +310,7 @@ public class LevelSpawner : MonoBehaviour
 
             go = createOneLevel(randomindex);
             crnt_level = go.GetComponent<Level>();
-            last_crated_number = crnt_level.number;
+            last_created_number = crnt_level.number;
             list_createdNewYearNumbers.Push(randomindex);
             // After a continue the count is shown one lower, because the replayed level is pushed
             // again.
@@ -464,7 +464,7 @@ public class LevelSpawner : MonoBehaviour
 
             GameObject go = createOneLevel(i_crnt_level);
             crnt_level = go.GetComponent<Level>();
-            last_crated_number = crnt_level.number;
+            last_created_number = crnt_level.number;
             // Challenge levels share the normal used-number stack, so the displayed count
             // continues from it.
             list_createdNumbers.Push(crnt_level.number);
@@ -540,16 +540,15 @@ public class LevelSpawner : MonoBehaviour
 
         GameManager.instance.components.uiManager.panels.pnl_main.SetActive(false);
         GameManager.instance.components.uiManager.panels.pnl_gameOver.SetActive(false);
-        // Holds the saved progress number shown as the start and end labels, not a flag.
-        var isContinue = isSpace ? SaveLoadManager.getSpaceLevel() : SaveLoadManager.getGlobalSucces();
+        var seasonLevel = isSpace ? SaveLoadManager.getSpaceLevel() : SaveLoadManager.getGlobalSuccess();
         if (!GameManager.isContinueUsed)
         {
             // The game-over counter only resets on a fresh start, not on a continue.
             seasonGameOverLevelCount = 0;
         }
 
-        GameManager.instance.components.uiManager.txts.seasonLevel_start.text = isContinue.ToString();
-        GameManager.instance.components.uiManager.txts.seasonLevel_end.text = (isContinue + 1).ToString();
+        GameManager.instance.components.uiManager.txts.seasonLevel_start.text = seasonLevel.ToString();
+        GameManager.instance.components.uiManager.txts.seasonLevel_end.text = (seasonLevel + 1).ToString();
         ScoreHandler.step = 0;
         GameManager.instance.ResetTimers();
         GameManager.instance.components.touchController.SetActive(true, true);
@@ -616,7 +615,7 @@ public class LevelSpawner : MonoBehaviour
         float waitUntil = 0f;
         go = createFirstLevel();
         crnt_level = go.GetComponent<Level>();
-        last_crated_number = 0;
+        last_created_number = 0;
         setPositionOfLevel(bgSeason, crnt_level, true);
         waitUntil = getWaitUntilHeight(crnt_level);
         yield return new WaitUntil(
@@ -633,7 +632,7 @@ public class LevelSpawner : MonoBehaviour
             go = createSeasonLevel(getRandomSeasonLevel());
             crnt_level = go.GetComponent<Level>();
             list_createdLevels.Add(go);
-            last_crated_number = crnt_level.number;
+            last_created_number = crnt_level.number;
             try
             {
                 // Stores number - 1, because getRandomSeasonLevel compares 0-based array indices
@@ -670,7 +669,7 @@ public class LevelSpawner : MonoBehaviour
         
         if (GameManager.isRunning && !forceEscape)
         {
-            SaveLoadManager.increaseGlobalSucces();
+            SaveLoadManager.increaseGlobalSuccess();
             if (isSpace)
             {
                 SaveLoadManager.increaseSpaceLevel();
@@ -696,7 +695,7 @@ public class LevelSpawner : MonoBehaviour
                 yield return new WaitForSeconds(2);
                 // Every tenth global success opens the season success panel. Other successes reset
                 // straight into the next season.
-                if (SaveLoadManager.getGlobalSucces() % 10 == 0)
+                if (SaveLoadManager.getGlobalSuccess() % 10 == 0)
                 {
                     GameManager.instance.components.uiManager.panels.pnl_SeasonSuccess.SetActive(true);
                     GameManager.instance.components.uiManager.img.seasonSuccessBG.DOColor(new Color(0f, 0f, 0f, 0.8f), .5f)
@@ -764,7 +763,7 @@ public class LevelSpawner : MonoBehaviour
     private GameObject createOneLevel(int levelNo = -1)
     {
         GameObject go = null;
-        Level test = null;
+        Level prefab = null;
         int i_random_level = levelNo;
         if (i_random_level == -1)
         {
@@ -774,16 +773,16 @@ public class LevelSpawner : MonoBehaviour
         Debug.Log(i_random_level);
         if (GameManager.instance.mode == GameManager.Mode.NewYear)
         {
-            test = Resources.Load<Level>("NewYearLevel/NewYear" + i_random_level);
+            prefab = Resources.Load<Level>("NewYearLevel/NewYear" + i_random_level);
         }
         else
         {
-            test = Resources.Load<Level>("Levels/NewLevel" + i_random_level);
+            prefab = Resources.Load<Level>("Levels/NewLevel" + i_random_level);
         }
 
-        // Resources.Load returns null for a missing path, so test.gameObject throws for a number
+        // Resources.Load returns null for a missing path, so prefab.gameObject throws for a number
         // with no asset.
-        go = test.gameObject;
+        go = prefab.gameObject;
 
         var newLevel = Instantiate(go, transform);
         list_createdLevels.Add(newLevel);
@@ -905,7 +904,7 @@ public class LevelSpawner : MonoBehaviour
 
             var str_level = ABTesting.all_groups[i_strToGo].ToArray()[Random.Range(0, ABTesting.all_groups[i_strToGo].Count)];
             
-            if (isBeautifullLevelsOn)
+            if (isBeautifulLevelsOn)
             {
                 List<int> beautifulOnes = new List<int>();
                 foreach (var beaut in beautifulLevels)

@@ -83,7 +83,7 @@ public class MenuController : MonoBehaviour
     {
         // int.Parse throws on empty or non-numeric input, and the scene then does not open.
         GameController.level = int.Parse(debug.transform.Find("InputField").GetComponent<InputField>().text);
-        GameController.contiuned = false;
+        GameController.continued = false;
         EvnelorUtils.openScene("Game");
     }
 

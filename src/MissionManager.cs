@@ -59,9 +59,9 @@ public class MissionManager : MonoBehaviour
     /// Passing -1 for both checks everything; a balloon number or a protector number also rechecks
     /// that list and opens that item as if tapped.
     /// </summary>
-    public void checkRules(int checkSpesificBalloon = -1, int checkSpecificProtector = -1)
+    public void checkRules(int checkSpecificBalloon = -1, int checkSpecificProtector = -1)
     {
-        if (checkSpesificBalloon == -1 && checkSpecificProtector == -1)
+        if (checkSpecificBalloon == -1 && checkSpecificProtector == -1)
         {
             foreach (BalloonSelectionPanel mB in content_ballon.gameObject.GetComponentsInChildren<BalloonSelectionPanel>())
             {
@@ -79,19 +79,19 @@ public class MissionManager : MonoBehaviour
             }
         }
         // If both numbers are given, none of the branches below run.
-        if (checkSpesificBalloon != -1 && checkSpecificProtector == -1)
+        if (checkSpecificBalloon != -1 && checkSpecificProtector == -1)
         {
             foreach (BalloonSelectionPanel mB in content_ballon.gameObject.GetComponentsInChildren<BalloonSelectionPanel>())
             {
 
                 mB.checkRule();
-                if (checkSpesificBalloon == mB.no)
+                if (checkSpecificBalloon == mB.no)
                 {
                     mB.onClick();
                 }
             }
         }
-        else if (checkSpesificBalloon == -1 && checkSpecificProtector != -1)
+        else if (checkSpecificBalloon == -1 && checkSpecificProtector != -1)
         {
             foreach (ProtectorSelectionPanel mP in content_protector.gameObject.GetComponentsInChildren<ProtectorSelectionPanel>())
             {

@@ -51,10 +51,10 @@ public class PlayerController : MonoBehaviour
                 GameManager.instance.GameOver();
             } else if (GameManager.instance.mode == GameManager.Mode.Challenge)
             {
-                looseLife();
+                loseLife();
             }else if (GameManager.instance.mode == GameManager.Mode.NewYear)
             {
-                newYearLooseLife();
+                newYearLoseLife();
             }
 
             else
@@ -69,17 +69,17 @@ public class PlayerController : MonoBehaviour
 
 }
 
-    void looseLife()
+    void loseLife()
     {
         SetActive(false);
-        ChallengeManager.looseLife();
+        ChallengeManager.loseLife();
 
 
     }
-    void newYearLooseLife()
+    void newYearLoseLife()
     {
         SetActive(false);
-        ChallengeManager.looseLifeNewYear();
+        ChallengeManager.loseLifeNewYear();
     }
 
     public void onGameOver()

@@ -16,7 +16,7 @@ public class Protector06 : ProtectorSelectionPanel
     public bool MyRule()
     {
 
-        return SaveLoadManager.getRemainingAdsFoProtector(no) <= 0;
+        return SaveLoadManager.getRemainingAdsForProtector(no) <= 0;
     }
   
 

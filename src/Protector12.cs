@@ -16,6 +16,6 @@ public class Protector12 : ProtectorSelectionPanel
     public bool MyRule()
     {
 
-        return SaveLoadManager.getRemainingAdsFoProtector(no) <= 0;
+        return SaveLoadManager.getRemainingAdsForProtector(no) <= 0;
     }
 }

@@ -93,14 +93,14 @@ public class ProtectorSelectionPanel : MonoBehaviour
         }
 
         // The ad button stays visible while at least one ad remains for this protector number.
-        if (getWithAd && SaveLoadManager.getRemainingAdsFoProtector(no) <= 0)
+        if (getWithAd && SaveLoadManager.getRemainingAdsForProtector(no) <= 0)
         {
             GameManager.instance.components.uiManager.btns.watchAdsForProtector.gameObject.SetActive(false);
         }
-        else if (getWithAd && SaveLoadManager.getRemainingAdsFoProtector(no) > 0)
+        else if (getWithAd && SaveLoadManager.getRemainingAdsForProtector(no) > 0)
         {
             GameManager.instance.components.uiManager.btns.watchAdsForProtector.gameObject.SetActive(true);
-            GameManager.instance.components.uiManager.txts.adsRemainingForProtector.text = SaveLoadManager.getRemainingAdsFoProtector(no).ToString();
+            GameManager.instance.components.uiManager.txts.adsRemainingForProtector.text = SaveLoadManager.getRemainingAdsForProtector(no).ToString();
             GameManager.instance.components.uiManager.btns.watchAdsForProtector.onClick.RemoveAllListeners();
             // The closure captures this panel's number, so the ad counts toward this protector.
             GameManager.instance.components.uiManager.btns.watchAdsForProtector.onClick.AddListener(() =>

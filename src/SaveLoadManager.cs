@@ -356,12 +356,12 @@ public class SaveLoadManager : MonoBehaviour
 
     #region SEASON_KURS
 
-    public static void increaseGlobalSucces()
+    public static void increaseGlobalSuccess()
     {
-        PlayerPrefs.SetInt("GlobalSuccess", getGlobalSucces() + 1);
+        PlayerPrefs.SetInt("GlobalSuccess", getGlobalSuccess() + 1);
     }
 
-    public static int getGlobalSucces()
+    public static int getGlobalSuccess()
     {
         // Starts at 1, so the first increase stores 2.
         return PlayerPrefs.GetInt("GlobalSuccess", 1);
@@ -436,12 +436,12 @@ public class SaveLoadManager : MonoBehaviour
     /// </summary>
     public static void decreaseRemainingAdsForProtector( int i)
     {
-        int currentCount = getRemainingAdsFoProtector(i) - 1;
+        int currentCount = getRemainingAdsForProtector(i) - 1;
         PlayerPrefs.SetInt("remainingAdsProtector" +i, currentCount);
         MissionManager.instance.checkRules(-1, i);
     }
 
-    public static int getRemainingAdsFoProtector(int i)
+    public static int getRemainingAdsForProtector(int i)
     {
         return PlayerPrefs.GetInt("remainingAdsProtector"+i, 3);
     }

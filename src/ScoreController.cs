@@ -52,7 +52,7 @@ public class ScoreController : MonoBehaviour {
 	public void startScore()
 	{	
 		// A continued run keeps its score and level progress.
-		if (!GameController.contiuned)
+		if (!GameController.continued)
 		{
 			score = 0;
 			Spawner.levelCount = 0;

@@ -86,7 +86,7 @@ public class ServerInfoManager : MonoBehaviour {
         // A failed parse keeps the interval already set.
         if (!float.TryParse(s, System.Globalization.NumberStyles.Float, null, out i)) return;
         PlayerPrefs.SetFloat("Adinterval", i);
-        AdManager.interstitialColldown = i;
+        AdManager.interstitialCooldown = i;
     }
 
 

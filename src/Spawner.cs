@@ -134,7 +134,7 @@ public class Spawner : MonoBehaviour {
         }
         // A fresh run shows the next level's colour at once. A continued run keeps the current
         // colour for 12 s.
-        if (!GameController.contiuned) {
+        if (!GameController.continued) {
             nextIndex = getNextIndex();
             Camera.main.backgroundColor = getNextBackgroundColor() ;
         }

@@ -42,23 +42,23 @@ public class StartValues : MonoBehaviour
     void Update()
     {
         // Height relative to the camera; each threshold below fires when the object drops to it.
-        float calc = transform.position.y - Camera.main.transform.position.y;
+        float height = transform.position.y - Camera.main.transform.position.y;
 
         // A massHeight of 0 turns this off. Unlike the others, this step repeats every frame while
         // below.
-        if (calc <= massHeight && massHeight != 0)
+        if (height <= massHeight && massHeight != 0)
         {
             rigidbody.mass = mass;
             locked = false;
         }
         
-        if(calc <= gravityHeight && !gravChange)
+        if(height <= gravityHeight && !gravChange)
         {
             gravChange = true;
             rigidbody.gravityScale = grav;
         }
 
-        if (calc <= velocityHeight && !velChange)
+        if (height <= velocityHeight && !velChange)
         {
             velChange = true;
             rigidbody.velocity += additionalVelocity;

@@ -23,7 +23,7 @@ public class TouchController : MonoBehaviour
     /// <summary>
     /// Changed only through OnChange; nothing shown here reads it.
     /// </summary>
-    static float sensitivty = 10.0f;
+    static float sensitivity = 10.0f;
 
     public static TouchController instance;
     public MissionManager missionManager;
@@ -43,7 +43,7 @@ public class TouchController : MonoBehaviour
     // the controller's original position
     Vector3 original_pos = Vector3.forward * 10;
     // The first position of the mouse when it makes contact
-    Vector3 firsTouch_Pos = Vector3.zero;
+    Vector3 firstTouch_Pos = Vector3.zero;
     // The last position of the mouse after holding down for a period
     Vector3 lastTouch_Pos = Vector3.zero;
     // The final position where the drag terminates (mouse is released);
@@ -62,9 +62,9 @@ public class TouchController : MonoBehaviour
     public Collider2D activeCollider;
 
 
-    private List<Vector3> saveData_1 = new List<Vector3>();
-    private List<Vector3> saveData_2 = new List<Vector3>();
-    private List<Vector3> saveData_3 = new List<Vector3>();
+    private List<Vector3> firstTouchPath = new List<Vector3>();
+    private List<Vector3> lastTouchPath = new List<Vector3>();
+    private List<Vector3> originalPath = new List<Vector3>();
 
     public Properties[] properties;
 
@@ -110,9 +110,9 @@ public class TouchController : MonoBehaviour
             delay -= Time.deltaTime;
             GetComponent<Rigidbody2D>().velocity = GameManager.instance.components.cameraController.rigid.velocity;
 
-            saveData_1 = new List<Vector3>();
-            saveData_2 = new List<Vector3>();
-            saveData_3 = new List<Vector3>();
+            firstTouchPath = new List<Vector3>();
+            lastTouchPath = new List<Vector3>();
+            originalPath = new List<Vector3>();
         }
         else
         {
@@ -125,9 +125,9 @@ public class TouchController : MonoBehaviour
     public void Start()
     {
         transform.position = Vector3.forward * 10;
-        saveData_1 = new List<Vector3>();
-        saveData_2 = new List<Vector3>();
-        saveData_3 = new List<Vector3>();
+        firstTouchPath = new List<Vector3>();
+        lastTouchPath = new List<Vector3>();
+        originalPath = new List<Vector3>();
     }
 
 
@@ -161,14 +161,14 @@ public class TouchController : MonoBehaviour
     private void calculatePos()
     {
         // Get the starting position in world space
-        go_ft.transform.localPosition = firsTouch_Pos + Vector3.forward * 10;
+        go_ft.transform.localPosition = firstTouch_Pos + Vector3.forward * 10;
         go_lt.transform.localPosition = lastTouch_Pos + Vector3.forward * 10;
         go_or.transform.localPosition = original_pos + Vector3.forward * 10;
 
          // These lists grow every running frame and are cleared only during the delay or on Start.
-         saveData_1.Add(go_ft.transform.localPosition);
-         saveData_2.Add(go_lt.transform.localPosition);
-         saveData_3.Add(go_or.transform.localPosition);
+         firstTouchPath.Add(go_ft.transform.localPosition);
+         lastTouchPath.Add(go_lt.transform.localPosition);
+         originalPath.Add(go_or.transform.localPosition);
 
         // Drag Effect
 
@@ -187,7 +187,7 @@ public class TouchController : MonoBehaviour
         // Invalid input leaves sensitivity unchanged.
         if (float.TryParse(inputField.text.Trim(), out value))
         {
-            sensitivty = value;
+            sensitivity = value;
         }
     }
 
@@ -234,9 +234,9 @@ public class TouchController : MonoBehaviour
         // The z value is dropped so only x and y remain for the 2D drag.
         world_point.z = 0;
         // Store the world position where the mouse was contact
-        firsTouch_Pos = world_point - Camera.main.transform.position;
+        firstTouch_Pos = world_point - Camera.main.transform.position;
         // Both touch points start together, so the distance at touch-down is zero.
-        lastTouch_Pos = firsTouch_Pos;
+        lastTouch_Pos = firstTouch_Pos;
 
         if (hasSlowMode)
             speedUp();
@@ -272,7 +272,7 @@ public class TouchController : MonoBehaviour
          lastTouch_Pos = world_point - Camera.main.transform.position;
 
         // The distance covered by the mouse
-        dist = lastTouch_Pos - firsTouch_Pos;
+        dist = lastTouch_Pos - firstTouch_Pos;
 
         // The motion is the distance covered by the mouse + the cursor's original position
         original_pos = dist + m_offset;
@@ -281,7 +281,7 @@ public class TouchController : MonoBehaviour
        
         // Resets lastTouch_Pos; original_pos is still measured from the touch-down point on every
         // drag.
-        lastTouch_Pos = firsTouch_Pos;
+        lastTouch_Pos = firstTouch_Pos;
     }
 
     public void slowDown()

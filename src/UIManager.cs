@@ -541,10 +541,10 @@ public class UIManager : MonoBehaviour
         }
         GameManager.instance.StartNormalMode();
     }
-    public void AdAvaliabilityChanged(bool isAvaliable)
+    public void AdAvailabilityChanged(bool isAvailable)
     {
-        btns.btn_getHeart.image.sprite = isAvaliable ? sp_adAvaliable : sp_adUnavaliable;
-        btns.btn_getHeart.interactable = isAvaliable;
+        btns.btn_getHeart.image.sprite = isAvailable ? sp_adAvaliable : sp_adUnavaliable;
+        btns.btn_getHeart.interactable = isAvailable;
     }
     public void startSeasonBtnGlow()
     {

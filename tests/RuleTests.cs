@@ -190,7 +190,7 @@ public class RuleTests : GameTest
         Launch(() => PlayerPrefs.SetInt("GlobalSuccess", 9));
         UnityPurchasing.approvePurchases = true;
         Do("tap season", "tap buySubscriptionOnMenu", "tap summer", "wait 1", "down 540 1500", "wait 60");
-        Assert.Equal(10, SaveLoadManager.getGlobalSucces());
+        Assert.Equal(10, SaveLoadManager.getGlobalSuccess());
         Assert.True(Shown("pnl_SeasonSuccess"));
         Assert.True(Shown("seasonSuccessText"));
 
