@@ -104,8 +104,8 @@ public class AdManager : MonoBehaviour
     {
         Debug.Log("************ INTERSTITIAL CLICKED**********");
         SaveLoadManager.increaseClickCount();
-        AnalyticsManager.instance.sendAdjustEvent("9fpfa3");
-        AnalyticsManager.instance.SendEvent("interstitialClick", "1");
+        AnalyticsManager.instance.sendAdjustEvent(AnalyticsManager.ADJUST_KEY_INTERSTITIAL_CLICKED);
+        AnalyticsManager.instance.SendEvent(AnalyticsManager.EVENT_ADS_INTERSTITIAL_CLICKED, "1");
     }
 
     void InterClosed()
@@ -114,15 +114,15 @@ public class AdManager : MonoBehaviour
         // The cooldown is measured from when the interstitial closes, not from when it was shown.
         AdManager.lastInterstitialTime = Time.realtimeSinceStartup;
         IronSource.Agent.loadInterstitial();
-        AnalyticsManager.instance.sendAdjustEvent("no40pn");
+        AnalyticsManager.instance.sendAdjustEvent(AnalyticsManager.ADJUST_KEY_INTERSTITIAL_CLOSED);
     }
 
     void InterSuccess()
     {
         Debug.Log("************INTERSTITIAL SUCCESS************");
         SaveLoadManager.increaseAdImpression();
-        AnalyticsManager.instance.sendAdjustEvent("eydx67");
-        AnalyticsManager.instance.SendEvent("interstitialImpression", string.Empty);
+        AnalyticsManager.instance.sendAdjustEvent(AnalyticsManager.ADJUST_KEY_INTERSTITIAL_SUCCESS);
+        AnalyticsManager.instance.SendEvent(AnalyticsManager.EVENT_ADS_INTERSTITIAL_IMPRESSION, string.Empty);
     }
 
     void InterFailedLoad(IronSourceError e)
@@ -140,15 +140,15 @@ public class AdManager : MonoBehaviour
         // Every rewarded stage (opened, started, ended, rewarded) resets the same timestamp, so no
         // interstitial follows a rewarded video within the cooldown.
         AdManager.lastInterstitialTime = Time.realtimeSinceStartup;
-        AnalyticsManager.instance.sendAdjustEvent("goyfhd");
-        AnalyticsManager.instance.SendEvent("rewardedImpression", "1");
+        AnalyticsManager.instance.sendAdjustEvent(AnalyticsManager.ADJUST_KEY_REWARDED_SHOW);
+        AnalyticsManager.instance.SendEvent(AnalyticsManager.EVENT_ADS_REWARDED_IMPRESSION, "1");
     }
 
     void RewardedAdClick(IronSourcePlacement placement)
     {
         Debug.Log("*************REWARDED VIDEO CLICKED**********");
         SaveLoadManager.increaseClickCount();
-        AnalyticsManager.instance.sendAdjustEvent("msugbn");
+        AnalyticsManager.instance.sendAdjustEvent(AnalyticsManager.ADJUST_KEY_REWARDED_CLICK);
         AnalyticsManager.instance.SendEvent("RewardedClick", string.Empty);
     }
 
@@ -329,7 +329,7 @@ public class AdManager : MonoBehaviour
         // no-ads and subscription checks, so those users are prompted too.
         if (SaveLoadManager.getAttempt() == 5 || SaveLoadManager.getAttempt() == 20)
         {
-            if (UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer)
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 NativeReviewRequest.RequestReview();
             }

@@ -12,12 +12,10 @@ public class CameraController : MonoBehaviour
     void setCameraOrt()
     {
 
-        float sizex;
         // The visible width stays 7.5 world units. For 1920x1080 the size is 7.5 × 1.778 × 0.5 ≈
         // 6.67.
-        float ratioy = (float)Screen.height / (float)Screen.width;
-        sizex = 7.5f * ratioy * 0.5f;
-        Camera.main.orthographicSize = sizex;
+        float ratioy = (float)Screen.height / Screen.width;
+        Camera.main.orthographicSize = 7.5f * ratioy * 0.5f;
 
     }
 

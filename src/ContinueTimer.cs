@@ -39,10 +39,7 @@ public class ContinueTimer : MonoBehaviour
             if (timer >= 0)
             {
 
-                float f = timer / 10f;
-
-
-                img_counter.fillAmount = f;
+                img_counter.fillAmount = timer / 10f;
                 txt_counter.text = timer.ToString("F0");
 
             }

@@ -19,10 +19,7 @@ public class EvnelorUtils {
     /// Converts 0–255 channels to Unity's 0–1 range with float division, e.g. 128 → ~0.502.
     /// </summary>
     public static Color Color(int r, int g, int b) {
-        float rr = r;
-        float gg = g;
-        float bb = b;
-        return new Color(rr / 255, gg / 255, bb / 255); ;
+        return new Color(r / 255f, g / 255f, b / 255f);
     }
 
     public static void changeAlpha(Text txt, float alpha) {

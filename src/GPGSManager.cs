@@ -29,8 +29,8 @@ public class GPGSManager : MonoBehaviour {
 	
 	private static void Init() {
 		try {
-			GooglePlayGames.BasicApi.PlayGamesClientConfiguration config =
-				new GooglePlayGames.BasicApi.PlayGamesClientConfiguration.Builder()
+			PlayGamesClientConfiguration config =
+				new PlayGamesClientConfiguration.Builder()
 						.Build();
 			// The platform must be initialized before it is activated.
 			PlayGamesPlatform.InitializeInstance(config);
@@ -76,7 +76,7 @@ public class GPGSManager : MonoBehaviour {
 	{
 		if(Social.localUser.authenticated)
 		{
-			((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+			((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
 		} else
 		{
 			if(hasCon())

@@ -163,7 +163,7 @@ public class GameManager : MonoBehaviour
         if (instance.mode == Mode.NewYear)
         {
             components.uiManager.panels.pnl_newYearGameIn.SetActive(false);
-            Camera.main.backgroundColor = new Color(0.3529412f, 0.7529412f, 0.87058824f);
+            Camera.main.backgroundColor = new Color(90 / 255f, 192 / 255f, 222 / 255f);
             components.uiManager.SetActivePanels(components.uiManager.panels.pnl_gameOver, false);
             components.uiManager.img.logo.gameObject.SetActive(true);
             components.uiManager.btns.newYearHome.gameObject.SetActive(true);
@@ -357,6 +357,6 @@ public class GameManager : MonoBehaviour
     public void ResetTimers()
     {
         Time.timeScale = 1;
-        Time.fixedDeltaTime = 0.01f;
+        Time.fixedDeltaTime = EvnelorUtils.defaultTimescale;
     }
 }

@@ -24,7 +24,7 @@ public class IphoneXScaler : MonoBehaviour
         // 750/1334 is the reference portrait shape; only narrower screens (aspect below this) get
         // adjusted, so wider ones keep scale at 1.
         float targetAspect = 750f / 1334f;
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
         top = transform.Find("TopContainer").gameObject;        
 
         if (aspect < targetAspect)
@@ -32,7 +32,7 @@ public class IphoneXScaler : MonoBehaviour
             top.transform.localPosition += Vector3.down * 70;
             // Example: 1125x2436 gives about 0.462/0.562, so scale is about 0.82; other screens
             // read this static value.
-            scale = (float) aspect / targetAspect;
+            scale = aspect / targetAspect;
             for (int i = 0; i < transform.childCount; i++)
             {
                 GameObject g = transform.GetChild(i).gameObject;

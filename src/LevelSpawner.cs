@@ -714,8 +714,7 @@ public class LevelSpawner : MonoBehaviour
 
     private GameObject createSeasonLevel(int i)
     {
-        var go = Instantiate(isSpace ? list_spaceLevels[i].gameObject : list_seasonLevels[i].gameObject, transform);
-        return go;
+        return Instantiate(isSpace ? list_spaceLevels[i].gameObject : list_seasonLevels[i].gameObject, transform);
     }
 
     /// <summary>
@@ -740,7 +739,7 @@ public class LevelSpawner : MonoBehaviour
         if (isSpace)
         {
             // Tints the opening level's background to match the space camera colour.
-            go.GetComponent<Level>().bg.color = new Color(0.21176471f, 0.21960784f, 0.4392157f, 1f);
+            go.GetComponent<Level>().bg.color = new Color(54 / 255f, 56 / 255f, 112 / 255f, 1f);
         }
 
         try
@@ -868,9 +867,9 @@ public class LevelSpawner : MonoBehaviour
 
             // int_pool holds group keys into all_groups. The level itself is drawn at random from
             // the chosen group.
-            int i_intToGo = ABTesting.int_pool.ToArray()[i_random_in_group];
+            int i_intToGo = ABTesting.int_pool[i_random_in_group];
 
-            var intLevel = ABTesting.all_groups[i_intToGo].ToArray()[Random.Range(0, ABTesting.all_groups[i_intToGo].Count)];
+            var intLevel = ABTesting.all_groups[i_intToGo][Random.Range(0, ABTesting.all_groups[i_intToGo].Count)];
 
             if (list_createdNumbers.Count == 48)
             {
@@ -898,11 +897,11 @@ public class LevelSpawner : MonoBehaviour
             // Progress modulo the pool size selects the group. For example, progress 7 with 3
             // groups selects index 1.
             int i_crnt = (list_createdNumbers.Count - excludeLevels.Length) % ABTesting.str_pool.Count;
-            int i_strToGo = ABTesting.str_pool.ToArray()[i_crnt];
+            int i_strToGo = ABTesting.str_pool[i_crnt];
             //--- %50 chance randomly gets the stronger one
             i_strToGo = Random.Range(0, 100) % 2 == 0 ? i_strToGo : i_strToGo + 1;
 
-            var str_level = ABTesting.all_groups[i_strToGo].ToArray()[Random.Range(0, ABTesting.all_groups[i_strToGo].Count)];
+            var str_level = ABTesting.all_groups[i_strToGo][Random.Range(0, ABTesting.all_groups[i_strToGo].Count)];
             
             if (isBeautifulLevelsOn)
             {
@@ -1092,9 +1091,8 @@ public class LevelSpawner : MonoBehaviour
     /// </summary>
     private float getWaitUntilHeight(Level crnt_lvl)
     {
-        float ret = crnt_lvl.gameObject.transform.position.y + crnt_lvl.bg.transform.localScale.y -
-                        Camera.main.orthographicSize;
-        return ret;
+        return crnt_lvl.gameObject.transform.position.y + crnt_lvl.bg.transform.localScale.y -
+               Camera.main.orthographicSize;
     }
 
     /// <summary>

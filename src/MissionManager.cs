@@ -184,17 +184,16 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public Texture2D getCurrentBalloon(int no)
     {
-        Texture2D[] mT = baloonsNew;
         // Both branches index baloonsNew with no range check, so the number must be within the
         // array.
         if (PlayerPrefs.GetInt("selectedChar", 0) == no)
         {
-            return mT[PlayerPrefs.GetInt("selectedChar", 0)];
+            return baloonsNew[PlayerPrefs.GetInt("selectedChar", 0)];
         }
         else
         {
             PlayerPrefs.SetInt("selectedChar", no);
-            return mT[PlayerPrefs.GetInt("selectedChar", 0)];
+            return baloonsNew[PlayerPrefs.GetInt("selectedChar", 0)];
         }
 
     }
@@ -205,15 +204,14 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public Texture2D getCurrentProtector(int no)
     {
-        Texture2D[] mT = protectorNew;
         if (PlayerPrefs.GetInt("selectedProtector", 0) == no)
         {
-            return mT[PlayerPrefs.GetInt("selectedProtector", 0)];
+            return protectorNew[PlayerPrefs.GetInt("selectedProtector", 0)];
         }
         else
         {
             PlayerPrefs.SetInt("selectedProtector", no);
-            return mT[PlayerPrefs.GetInt("selectedProtector", 0)];
+            return protectorNew[PlayerPrefs.GetInt("selectedProtector", 0)];
         }
 
     }

@@ -56,7 +56,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
     public void BuyProduct(string id)
     {
-        if (id == "premium.riseup") AnalyticsManager.instance.SendEvent("SubscriptionIntent", "1");
+        if (id == subscription) AnalyticsManager.instance.SendEvent("SubscriptionIntent", "1");
         if (!IsInitialized())
         {
             removeads = id;

@@ -113,7 +113,7 @@ public class Spawner : MonoBehaviour {
             waitLess = 10.65f;
         }
         else {
-            temp = Instantiate(m_levels.ToArray()[lastIndex]);
+            temp = Instantiate(m_levels[lastIndex]);
             temp.transform.position = transform.position - new Vector3(0, 0, 0);
         }
 
@@ -177,7 +177,7 @@ public class Spawner : MonoBehaviour {
                 nextIndex = ChallengeManager.instance.challenges[GameController.crnt_challenge_no].lvls[GameController.crnt_challenge_step];
             }
 
-            GameObject temp2 = Instantiate(m_levels.ToArray()[nextIndex]);
+            GameObject temp2 = Instantiate(m_levels[nextIndex]);
             addIndex(nextIndex);
             lastIndex = nextIndex;
             GoogleAnalyticsScript.instance.LogEvent("Level", lastIndex.ToString(), "Started", 0L);

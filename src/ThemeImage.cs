@@ -25,7 +25,7 @@ public class ThemeImage : Image
    void setSprite()
     {
         // The saved theme index must be inside Theme_sp, or this throws.
-        GetComponent<UnityEngine.UI.Image>().sprite = Theme_sp[SaveLoadManager.getTheme()];
+        GetComponent<Image>().sprite = Theme_sp[SaveLoadManager.getTheme()];
     }
 
 

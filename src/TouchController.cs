@@ -306,7 +306,7 @@ public class TouchController : MonoBehaviour
         desired_speed = 1f;
 
 
-        Time.fixedDeltaTime = 0.01f;
+        Time.fixedDeltaTime = EvnelorUtils.defaultTimescale;
 
         dark_bg.DOColor(new Color(0, 0, 0, 0), isFast? 0.001f : 0.4f);
     }

@@ -149,27 +149,27 @@ public class UIManager : MonoBehaviour
         {
             // The outer check uses 35.691032 per step, so it stops updating once the combined
             // fraction would pass 1; a zero step count divides by zero here.
-            if (Camera.main.transform.position.y / (35.691032f * ChallengeManager.crnt_challenge_total_step) + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_challenge_total_step * 1f <= 1f)
+            if (Camera.main.transform.position.y / (35.691032f * ChallengeManager.crnt_challenge_total_step) + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_challenge_total_step <= 1f)
             {
                 // Skips updates while the camera is at or below zero height, so the bar never goes
                 // negative.
                 if (Camera.main.transform.position.y / 107.0731f > 0f)
                 {
                     GameManager.instance.components.uiManager.img.challenge_progress.fillAmount = 
-                        Camera.main.transform.position.y / 107.0731f + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_challenge_total_step * 1f;
+                        Camera.main.transform.position.y / 107.0731f + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_challenge_total_step;
                 }
             }
         }
         if (GameManager.isRunning && GameManager.instance.mode == GameManager.Mode.NewYear)
         {
-            if (Camera.main.transform.position.y / (35.691032f * ChallengeManager.crnt_newyear_total_step) + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_newyear_total_step * 1f <= 1f)
+            if (Camera.main.transform.position.y / (35.691032f * ChallengeManager.crnt_newyear_total_step) + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_newyear_total_step <= 1f)
             {
                 if (Camera.main.transform.position.y / 107.0731f > 0f)
                 {
                     // New-year fill is scaled by 3/5, so a full run of steps fills the bar only to
                     // 0.6.
                     GameManager.instance.components.uiManager.img.newYear_progress.fillAmount = 
-                        (Camera.main.transform.position.y / 107.0731f + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_newyear_total_step * 1f) * 3f / 5f;
+                        (Camera.main.transform.position.y / 107.0731f + ChallengeManager.cont_passed_count * 1f / ChallengeManager.crnt_newyear_total_step) * 3f / 5f;
                 }
             }
         }
@@ -192,7 +192,7 @@ public class UIManager : MonoBehaviour
     {
         // Picks how the canvas scales from aspect ratio: narrow screens match width (0), mid
         // ratios blend (0.4), wide ones match height (1).
-        float calcRes = (float)Screen.width / (float)Screen.height;
+        float calcRes = (float)Screen.width / Screen.height;
         float res = 0.5f;
         
         if (calcRes < 0.56f)
@@ -423,7 +423,7 @@ public class UIManager : MonoBehaviour
             }
             
             panels.pnl_continue.gameObject.SetActive(true);
-            Time.fixedDeltaTime = .01f;
+            Time.fixedDeltaTime = EvnelorUtils.defaultTimescale;
             // Nearly freezes the game behind the continue panel while keeping a fixed physics
             // step.
             Time.timeScale = .001f;
@@ -534,7 +534,7 @@ public class UIManager : MonoBehaviour
     {
         // An unparsed input forces nothing; -1 and any index below the level count are accepted.
         int value = -2;
-        if (!int.TryParse(input.text.ToString(), out value)) value = -2;
+        if (!int.TryParse(input.text, out value)) value = -2;
         if(value >= -1 && value < GameManager.instance.components.levelSpawner.levelNumber)
         {
             LevelSpawner.forceLevel = value;
