@@ -71,11 +71,11 @@ public class BalloonSelectionPanel : MonoBehaviour
         GameManager.instance.components.uiManager.btns.selectBalloon.interactable = isDone;
         if (!IsSelected())
         {
-            GameManager.instance.components.uiManager.btns.selectBalloon.GetComponentInChildren<LanguageText>().KEY = "select";
+            GameManager.instance.components.uiManager.btns.selectBalloon.GetComponentInChildren<LanguageText>().KEY = LanguageHandler.KEY_SELECT;
         }
         else if (IsSelected())
         {
-            GameManager.instance.components.uiManager.btns.selectBalloon.GetComponentInChildren<LanguageText>().KEY = "selected";
+            GameManager.instance.components.uiManager.btns.selectBalloon.GetComponentInChildren<LanguageText>().KEY = LanguageHandler.KEY_SELECTED;
             txt_progress.text = string.Empty;
 
         }
@@ -145,7 +145,7 @@ public class BalloonSelectionPanel : MonoBehaviour
         PlayerPrefs.SetInt("selectedChar", no);
         
         Debug.Log("XXXXXXXXXXXXXX");
-        GameManager.instance.components.uiManager.btns.selectBalloon.GetComponentInChildren<LanguageText>().KEY = "selected";
+        GameManager.instance.components.uiManager.btns.selectBalloon.GetComponentInChildren<LanguageText>().KEY = LanguageHandler.KEY_SELECTED;
         GameManager.instance.components.uiManager.btns.selectBalloon.GetComponentInChildren<LanguageText>().setValue();
 
         GameManager.instance.components.touchController.SetActive(false, true);

@@ -55,7 +55,7 @@ public class LanguageHandler : MonoBehaviour
     /// Unlike the fields above, these keys are compile-time constants and cannot be reassigned.
     /// </summary>
     public const string KEY_ENDLESS = "endless";
-    public const string KEY_AUGUST = "Season";
+    public const string KEY_SEASON = "Season";
     public const string KEY_START = "Start";
     public const string KEY_QUEST = "quest";
     public const string KEY_MISSION_IMPOSSIBLE = "impossibleM";
@@ -163,7 +163,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         EN.Add(KEY_PLAY_WITH_X_BALLOON,"Play with X balloons");
 
         EN.Add(KEY_ENDLESS,"E N D L E S S");
-        EN.Add(KEY_AUGUST,"AUGUST");
+        EN.Add(KEY_SEASON,"AUGUST");
         EN.Add(KEY_START,"START");
         EN.Add(KEY_QUEST,"AUGUST QUEST");
         // The embedded \n splits the label into two lines.
@@ -223,7 +223,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         ES.Add(KEY_PLAY_WITH_X_BALLOON,"Jugar con X globos");
 
         ES.Add(KEY_ENDLESS,"I N T E R M I N A B L E");
-        ES.Add(KEY_AUGUST,"AGOSTO");
+        ES.Add(KEY_SEASON,"AGOSTO");
         ES.Add(KEY_START,"START");
         ES.Add(KEY_QUEST,"BÚSQUEDA DE AGOSTO");
         ES.Add(KEY_MISSION_IMPOSSIBLE,"M I S I Ó N\nI M P O S I B L E");
@@ -281,7 +281,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         DE.Add(KEY_PLAY_WITH_X_BALLOON,"Spiel mit X Ballons");
 
         DE.Add(KEY_ENDLESS,"E N D L O S");
-        DE.Add(KEY_AUGUST,"AUGUST");
+        DE.Add(KEY_SEASON,"AUGUST");
         DE.Add(KEY_START,"START");
         DE.Add(KEY_QUEST,"AUGUST Suche".ToUpper());
         DE.Add(KEY_MISSION_IMPOSSIBLE,"u n m ö g l i c h e\nM i s s i o n".ToUpper());
@@ -336,7 +336,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         FR.Add(KEY_PLAY_WITH_X_BALLOON,"Jouer avec X ballons");
 
         FR.Add(KEY_ENDLESS,"I N T E R M I N A B L E");
-        FR.Add(KEY_AUGUST,"août".ToUpper());
+        FR.Add(KEY_SEASON,"août".ToUpper());
         FR.Add(KEY_START,"début".ToUpper());
         FR.Add(KEY_QUEST,"quête d'août".ToUpper());
         FR.Add(KEY_MISSION_IMPOSSIBLE,"m i s s i o n\n i m p o s s i b l e".ToUpper());
@@ -389,7 +389,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         PT.Add(KEY_PLAY_WITH_X_BALLOON,"Brincar com X balões");
 
         PT.Add(KEY_ENDLESS,"I N F I N I T I O");
-        PT.Add(KEY_AUGUST,"AGOSTO");
+        PT.Add(KEY_SEASON,"AGOSTO");
         PT.Add(KEY_START,"START");
         PT.Add(KEY_QUEST,"JORNADA DE AGOSTO");
         PT.Add(KEY_MISSION_IMPOSSIBLE,"M I S S Ã O\nI M P O S S Í V E L");
@@ -442,7 +442,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         JP.Add(KEY_PLAY_WITH_X_BALLOON,"Xつの風船で遊ぶ");
 
         JP.Add(KEY_ENDLESS,"無限");
-        JP.Add(KEY_AUGUST,"8月");
+        JP.Add(KEY_SEASON,"8月");
         JP.Add(KEY_START,"新しいレベル");
         JP.Add(KEY_QUEST,"8月の探求");
         JP.Add(KEY_MISSION_IMPOSSIBLE,"不可能な課題");
@@ -494,7 +494,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         KR.Add(KEY_PLAY_WITH_X_BALLOON,"X 개의 풍선으로 연주");
 
         KR.Add(KEY_ENDLESS,"끝없는");
-        KR.Add(KEY_AUGUST,"팔월");
+        KR.Add(KEY_SEASON,"팔월");
         KR.Add(KEY_START,"스타트");
         KR.Add(KEY_QUEST,"8 월 퀘스트");
         KR.Add(KEY_MISSION_IMPOSSIBLE,"불가능한\n임무");
@@ -542,7 +542,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         CN.Add(KEY_PLAY_WITH_X_BALLOON,"玩X个气球");
 
         CN.Add(KEY_ENDLESS,"无穷");
-        CN.Add(KEY_AUGUST,"八月");
+        CN.Add(KEY_SEASON,"八月");
         CN.Add(KEY_START,"开始");
         CN.Add(KEY_QUEST,"八月任务");
         CN.Add(KEY_MISSION_IMPOSSIBLE,"不可能完成的任务");
@@ -591,7 +591,7 @@ public static string KEY_THENXPRICE = "thenxprice";
         RU.Add(KEY_PLAY_WITH_X_BALLOON,"играть с X воздушными шарами");
 
         RU.Add(KEY_ENDLESS,"БЕСКОНЕЧНЫЙ");
-        RU.Add(KEY_AUGUST,"АВГУСТ");
+        RU.Add(KEY_SEASON,"АВГУСТ");
         RU.Add(KEY_START,"Начало".ToUpper());
         RU.Add(KEY_QUEST,"АВГУСТ КВЕСТ");
         RU.Add(KEY_MISSION_IMPOSSIBLE,"Н Е В О З М О Ж Н А Я\nМ И С С И Я");

@@ -64,11 +64,11 @@ public class LanguageText : MonoBehaviour
             {
                 txt.text = txt.text.Replace("X", X_val.ToString());
             }
-            if (KEY == "missionCompleted")
+            if (KEY == LanguageHandler.KEY_MISSION_COMPLETED)
             {
                 txt.text = "(" + txt.text + ")";
             }
-            if(KEY == "Season")
+            if(KEY == LanguageHandler.KEY_SEASON)
             {
                 SaveLoadManager.setSeason(LanguageHandler.getValue(KEY));
             }
@@ -103,11 +103,11 @@ public class LanguageText : MonoBehaviour
             {
                 txtMesh.text = txtMesh.text.Replace("X", X_val.ToString());
             }
-            if (KEY == "missionCompleted")
+            if (KEY == LanguageHandler.KEY_MISSION_COMPLETED)
             {
                 txtMesh.text = "(" + txtMesh.text + ")";
             }
-            if (KEY == "Season")
+            if (KEY == LanguageHandler.KEY_SEASON)
             {
                 SaveLoadManager.setSeason(LanguageHandler.getValue(KEY));
             }

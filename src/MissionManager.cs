@@ -63,17 +63,17 @@ public class MissionManager : MonoBehaviour
     {
         if (checkSpecificBalloon == -1 && checkSpecificProtector == -1)
         {
-            foreach (BalloonSelectionPanel mB in content_ballon.gameObject.GetComponentsInChildren<BalloonSelectionPanel>())
+            foreach (BalloonSelectionPanel balloon in content_ballon.gameObject.GetComponentsInChildren<BalloonSelectionPanel>())
             {
 
-                mB.checkRule();
+                balloon.checkRule();
 
 
             }
-            foreach (ProtectorSelectionPanel mP in content_protector.gameObject.GetComponentsInChildren<ProtectorSelectionPanel>())
+            foreach (ProtectorSelectionPanel protector in content_protector.gameObject.GetComponentsInChildren<ProtectorSelectionPanel>())
             {
 
-                mP.checkRule();
+                protector.checkRule();
 
 
             }
@@ -81,26 +81,26 @@ public class MissionManager : MonoBehaviour
         // If both numbers are given, none of the branches below run.
         if (checkSpecificBalloon != -1 && checkSpecificProtector == -1)
         {
-            foreach (BalloonSelectionPanel mB in content_ballon.gameObject.GetComponentsInChildren<BalloonSelectionPanel>())
+            foreach (BalloonSelectionPanel balloon in content_ballon.gameObject.GetComponentsInChildren<BalloonSelectionPanel>())
             {
 
-                mB.checkRule();
-                if (checkSpecificBalloon == mB.no)
+                balloon.checkRule();
+                if (checkSpecificBalloon == balloon.no)
                 {
-                    mB.onClick();
+                    balloon.onClick();
                 }
             }
         }
         else if (checkSpecificBalloon == -1 && checkSpecificProtector != -1)
         {
-            foreach (ProtectorSelectionPanel mP in content_protector.gameObject.GetComponentsInChildren<ProtectorSelectionPanel>())
+            foreach (ProtectorSelectionPanel protector in content_protector.gameObject.GetComponentsInChildren<ProtectorSelectionPanel>())
             {
 
-                mP.checkRule();
+                protector.checkRule();
                 Debug.Log("Controlling num:" + checkSpecificProtector);
-                if (checkSpecificProtector == mP.no)
+                if (checkSpecificProtector == protector.no)
                 {
-                    mP.onClick(); 
+                    protector.onClick(); 
                 }
             }
         }
@@ -171,9 +171,9 @@ public class MissionManager : MonoBehaviour
         btn_select.image.sprite = sp_selectedBtn;
 
 
-        foreach (BalloonSelectionPanel mS in listMissions_balloon)
+        foreach (BalloonSelectionPanel panel in listMissions_balloon)
         {
-            mS.checkRule();
+            panel.checkRule();
         }
         SaveLoadManager.increasePlayedBallsCount(n);
     }

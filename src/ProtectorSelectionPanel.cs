@@ -61,11 +61,11 @@ public class ProtectorSelectionPanel : MonoBehaviour
         GameManager.instance.components.uiManager.btns.selectProtector.interactable = isDone;
         if (!IsSelected())
         {
-            GameManager.instance.components.uiManager.btns.selectProtector.GetComponentInChildren<LanguageText>().KEY = "select";
+            GameManager.instance.components.uiManager.btns.selectProtector.GetComponentInChildren<LanguageText>().KEY = LanguageHandler.KEY_SELECT;
         }
         else if (IsSelected())
         {
-            GameManager.instance.components.uiManager.btns.selectProtector.GetComponentInChildren<LanguageText>().KEY = "selected";
+            GameManager.instance.components.uiManager.btns.selectProtector.GetComponentInChildren<LanguageText>().KEY = LanguageHandler.KEY_SELECTED;
         }
         
 
@@ -130,7 +130,7 @@ public class ProtectorSelectionPanel : MonoBehaviour
 
         setActive(false);
         txt_progress.text = string.Empty;
-        GameManager.instance.components.uiManager.btns.selectProtector.GetComponentInChildren<LanguageText>().KEY = "selected";
+        GameManager.instance.components.uiManager.btns.selectProtector.GetComponentInChildren<LanguageText>().KEY = LanguageHandler.KEY_SELECTED;
         GameManager.instance.components.uiManager.btns.selectProtector.GetComponentInChildren<LanguageText>().setValue();
     }
 
@@ -195,9 +195,9 @@ public class ProtectorSelectionPanel : MonoBehaviour
                 Vector2.one * GameManager.instance.components.touchController.properties[n].radius;
 
         // Every collider is turned off first so only the chosen protector's collider can hit.
-        foreach (Properties mP in GameManager.instance.components.touchController.properties)
+        foreach (Properties property in GameManager.instance.components.touchController.properties)
         {
-            mP.collider.enabled = false;
+            property.collider.enabled = false;
         }
         GameManager.instance.components.touchController.properties[n].collider.enabled = true;
         GameManager.instance.components.touchController.activeCollider = GameManager.instance.components.touchController.properties[n].collider;

@@ -192,25 +192,25 @@ public class UIManager : MonoBehaviour
     {
         // Picks how the canvas scales from aspect ratio: narrow screens match width (0), mid
         // ratios blend (0.4), wide ones match height (1).
-        float calcRes = (float)Screen.width / Screen.height;
-        float res = 0.5f;
+        float aspect = (float)Screen.width / Screen.height;
+        float match = 0.5f;
         
-        if (calcRes < 0.56f)
+        if (aspect < 0.56f)
         {
             
-            res = 0;
+            match = 0;
         }
-        else if (calcRes >= 0.56f && calcRes < 0.65f)
+        else if (aspect >= 0.56f && aspect < 0.65f)
         {
             
-            res = 0.4f;
+            match = 0.4f;
         }
         else
         {
             
-            res = 1;
+            match = 1;
         }
-        canvasScaler.matchWidthOrHeight = res;
+        canvasScaler.matchWidthOrHeight = match;
 
         txts.best.text = SaveLoadManager.getBest().ToString();
         GameManager.instance.components.uiManager.startSeasonBtnGlow();
